@@ -1,0 +1,1089 @@
+namespace MIDANIX
+{
+	using System.Data.Linq;
+	using System.Data.Linq.Mapping;
+	using System.Data;
+	using System.Collections.Generic;
+	using System.Linq.Expressions;
+	using System.ComponentModel;
+	using System;
+
+	[global::System.Data.Linq.Mapping.DatabaseAttribute(Name="MIDANIX")]
+	public partial class DataClasses1DataContext : System.Data.Linq.DataContext
+	{
+		/// <summary>
+		/// One attribute mapping source is shared by every context instance, so the mapping is
+		/// built once for the process rather than per context.
+		/// </summary>
+		private static System.Data.Linq.Mapping.MappingSource mappingSource = new AttributeMappingSource();
+		#region Extensibility Method Definitions
+		partial void OnCreated();
+		#endregion
+		/// <summary>
+		/// The default constructor reads the connection string from the application settings; the
+		/// other overloads let callers point at another database or reuse an open connection.
+		/// </summary>
+		public DataClasses1DataContext() : 
+				base(global::MIDANIX.Properties.Settings.Default.MIDANIXConnectionString, mappingSource)
+		{
+			OnCreated();
+		}
+		public DataClasses1DataContext(string connection) : 
+				base(connection, mappingSource)
+		{
+			OnCreated();
+		}
+		public DataClasses1DataContext(System.Data.IDbConnection connection) : 
+				base(connection, mappingSource)
+		{
+			OnCreated();
+		}
+		public DataClasses1DataContext(string connection, System.Data.Linq.Mapping.MappingSource mappingSource) : 
+				base(connection, mappingSource)
+		{
+			OnCreated();
+		}
+		public DataClasses1DataContext(System.Data.IDbConnection connection, System.Data.Linq.Mapping.MappingSource mappingSource) : 
+				base(connection, mappingSource)
+		{
+			OnCreated();
+		}
+		public System.Data.Linq.Table<SUPPLIER> SUPPLIERs
+		{
+			get
+			{
+				return this.GetTable<SUPPLIER>();
+			}
+		}
+		public System.Data.Linq.Table<CUSTOMER> CUSTOMERs
+		{
+			get
+			{
+				return this.GetTable<CUSTOMER>();
+			}
+		}
+		public System.Data.Linq.Table<TIMESHEET> TIMESHEETs
+		{
+			get
+			{
+				return this.GetTable<TIMESHEET>();
+			}
+		}
+		public System.Data.Linq.Table<JOBCARD> JOBCARDs
+		{
+			get
+			{
+				return this.GetTable<JOBCARD>();
+			}
+		}
+		public System.Data.Linq.Table<SUPPLIER_PACKAGE> SUPPLIER_PACKAGEs
+		{
+			get
+			{
+				return this.GetTable<SUPPLIER_PACKAGE>();
+			}
+		}
+		public System.Data.Linq.Table<RENUMERATION> RENUMERATIONs
+		{
+			get
+			{
+				return this.GetTable<RENUMERATION>();
+			}
+		}
+		public System.Data.Linq.Table<INVOICE> INVOICEs
+		{
+			get
+			{
+				return this.GetTable<INVOICE>();
+			}
+		}
+	}
+	#region Entities
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.SUPPLIER")]
+	public partial class SUPPLIER : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		/// <summary>
+		/// A single shared empty-name event args object is used for every PropertyChanging
+		/// notification, since the change tracker only needs to know that some change is about to
+		/// happen.
+		/// </summary>
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private long _SUPPLIER_ID;
+		
+		private string _NAME;
+		
+		private string _SURNAME;
+		
+		private string _NUMBER;
+		
+		private string _POSITION;
+		
+		/// <summary>
+		/// DELETED is nullable here but NOT NULL on CUSTOMER and TIMESHEET, so soft-delete filters
+		/// on suppliers must treat null as a possible value.
+		/// </summary>
+		private System.Nullable<char> _DELETED;
+		
+		private EntitySet<JOBCARD> _JOBCARDs;
+		
+		private EntitySet<SUPPLIER_PACKAGE> _SUPPLIER_PACKAGEs;
+		
+		private EntitySet<RENUMERATION> _RENUMERATIONs;
+		#region Extensibility Method Definitions
+		partial void OnCreated();
+		partial void OnSUPPLIER_IDChanging(long value);
+		partial void OnSUPPLIER_IDChanged();
+		partial void OnNAMEChanging(string value);
+		partial void OnNAMEChanged();
+		partial void OnSURNAMEChanging(string value);
+		partial void OnSURNAMEChanged();
+		partial void OnNUMBERChanging(string value);
+		partial void OnNUMBERChanged();
+		partial void OnPOSITIONChanging(string value);
+		partial void OnPOSITIONChanged();
+		partial void OnDELETEDChanging(System.Nullable<char> value);
+		partial void OnDELETEDChanged();
+		#endregion
+		/// <summary>
+		/// The child sets get attach and detach callbacks so that adding a job card, package or
+		/// remuneration to a supplier also sets that child's SUPPLIER back-reference, and removing
+		/// it clears it.
+		/// </summary>
+		public SUPPLIER()
+		{
+			this._JOBCARDs = new EntitySet<JOBCARD>(new Action<JOBCARD>(this.attach_JOBCARDs), new Action<JOBCARD>(this.detach_JOBCARDs));
+			this._SUPPLIER_PACKAGEs = new EntitySet<SUPPLIER_PACKAGE>(new Action<SUPPLIER_PACKAGE>(this.attach_SUPPLIER_PACKAGEs), new Action<SUPPLIER_PACKAGE>(this.detach_SUPPLIER_PACKAGEs));
+			this._RENUMERATIONs = new EntitySet<RENUMERATION>(new Action<RENUMERATION>(this.attach_RENUMERATIONs), new Action<RENUMERATION>(this.detach_RENUMERATIONs));
+			OnCreated();
+		}
+		
+		/// <summary>
+		/// The id is generated by the database and read back on insert; it stays 0 on a new entity
+		/// until SubmitChanges runs.
+		/// </summary>
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SUPPLIER_ID", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true)]
+		public long SUPPLIER_ID
+		{
+			get
+			{
+				return this._SUPPLIER_ID;
+			}
+			set
+			{
+				// Setters only notify and raise the partial hooks when the value actually changes,
+				// so assigning the same value leaves the entity unmodified for the change tracker.
+				if ((this._SUPPLIER_ID != value))
+				{
+					this.OnSUPPLIER_IDChanging(value);
+					this.SendPropertyChanging();
+					this._SUPPLIER_ID = value;
+					this.SendPropertyChanged("SUPPLIER_ID");
+					this.OnSUPPLIER_IDChanged();
+				}
+			}
+		}
+		
+		/// <summary>
+		/// NAME and SURNAME are NOT NULL and limited to 64 characters; a null or longer value is
+		/// only rejected by the database at submit time.
+		/// </summary>
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NAME", DbType="VarChar(64) NOT NULL", CanBeNull=false)]
+		public string NAME
+		{
+			get
+			{
+				return this._NAME;
+			}
+			set
+			{
+				if ((this._NAME != value))
+				{
+					this.OnNAMEChanging(value);
+					this.SendPropertyChanging();
+					this._NAME = value;
+					this.SendPropertyChanged("NAME");
+					this.OnNAMEChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_SURNAME", DbType="VarChar(64) NOT NULL", CanBeNull=false)]
+		public string SURNAME
+		{
+			get
+			{
+				return this._SURNAME;
+			}
+			set
+			{
+				if ((this._SURNAME != value))
+				{
+					this.OnSURNAMEChanging(value);
+					this.SendPropertyChanging();
+					this._SURNAME = value;
+					this.SendPropertyChanged("SURNAME");
+					this.OnSURNAMEChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_NUMBER", DbType="VarChar(64)")]
+		public string NUMBER
+		{
+			get
+			{
+				return this._NUMBER;
+			}
+			set
+			{
+				if ((this._NUMBER != value))
+				{
+					this.OnNUMBERChanging(value);
+					this.SendPropertyChanging();
+					this._NUMBER = value;
+					this.SendPropertyChanged("NUMBER");
+					this.OnNUMBERChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_POSITION", DbType="VarChar(64)")]
+		public string POSITION
+		{
+			get
+			{
+				return this._POSITION;
+			}
+			set
+			{
+				if ((this._POSITION != value))
+				{
+					this.OnPOSITIONChanging(value);
+					this.SendPropertyChanging();
+					this._POSITION = value;
+					this.SendPropertyChanged("POSITION");
+					this.OnPOSITIONChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DELETED", DbType="Char(1)")]
+		public System.Nullable<char> DELETED
+		{
+			get
+			{
+				return this._DELETED;
+			}
+			set
+			{
+				if ((this._DELETED != value))
+				{
+					this.OnDELETEDChanging(value);
+					this.SendPropertyChanging();
+					this._DELETED = value;
+					this.SendPropertyChanged("DELETED");
+					this.OnDELETEDChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SUPPLIER_JOBCARD", Storage="_JOBCARDs", ThisKey="SUPPLIER_ID", OtherKey="SUPPLIER_ID")]
+		public EntitySet<JOBCARD> JOBCARDs
+		{
+			get
+			{
+				return this._JOBCARDs;
+			}
+			set
+			{
+				// Assign replaces the set's contents, running the detach callback for each removed
+				// child and attach for each added one.
+				this._JOBCARDs.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SUPPLIER_SUPPLIER_PACKAGE", Storage="_SUPPLIER_PACKAGEs", ThisKey="SUPPLIER_ID", OtherKey="SUPPLIER_ID")]
+		public EntitySet<SUPPLIER_PACKAGE> SUPPLIER_PACKAGEs
+		{
+			get
+			{
+				return this._SUPPLIER_PACKAGEs;
+			}
+			set
+			{
+				this._SUPPLIER_PACKAGEs.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="SUPPLIER_RENUMERATION", Storage="_RENUMERATIONs", ThisKey="SUPPLIER_ID", OtherKey="SUPPLIER_ID")]
+		public EntitySet<RENUMERATION> RENUMERATIONs
+		{
+			get
+			{
+				return this._RENUMERATIONs;
+			}
+			set
+			{
+				this._RENUMERATIONs.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_JOBCARDs(JOBCARD entity)
+		{
+			// PropertyChanging is raised before the child's back-reference changes so the tracker
+			// records this supplier's state as it was before the link moved.
+			this.SendPropertyChanging();
+			entity.SUPPLIER = this;
+		}
+		
+		private void detach_JOBCARDs(JOBCARD entity)
+		{
+			this.SendPropertyChanging();
+			// Clearing the back-reference on a job card also nulls its SUPPLIER_ID where that key
+			// is nullable; the job card itself is not deleted.
+			entity.SUPPLIER = null;
+		}
+		
+		private void attach_SUPPLIER_PACKAGEs(SUPPLIER_PACKAGE entity)
+		{
+			this.SendPropertyChanging();
+			entity.SUPPLIER = this;
+		}
+		
+		private void detach_SUPPLIER_PACKAGEs(SUPPLIER_PACKAGE entity)
+		{
+			this.SendPropertyChanging();
+			entity.SUPPLIER = null;
+		}
+		
+		private void attach_RENUMERATIONs(RENUMERATION entity)
+		{
+			this.SendPropertyChanging();
+			entity.SUPPLIER = this;
+		}
+		
+		private void detach_RENUMERATIONs(RENUMERATION entity)
+		{
+			this.SendPropertyChanging();
+			entity.SUPPLIER = null;
+		}
+	}
+	
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.CUSTOMER")]
+	public partial class CUSTOMER : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private long _CUSTOMER_ID;
+		
+		private string _CUSTOMER_NAME;
+		
+		/// <summary>
+		/// The invoicing day is stored as a plain int; nothing here limits it to the range of days
+		/// in a month.
+		/// </summary>
+		private int _INVOICE_DAY_OF_MONTH;
+		
+		/// <summary>
+		/// A non-nullable char defaults to '\0' on a new CUSTOMER, which is written as is unless
+		/// DELETED is set before submit.
+		/// </summary>
+		private char _DELETED;
+		
+		private EntitySet<JOBCARD> _JOBCARDs;
+		
+		private EntitySet<INVOICE> _INVOICEs;
+		#region Extensibility Method Definitions
+		partial void OnCreated();
+		partial void OnCUSTOMER_IDChanging(long value);
+		partial void OnCUSTOMER_IDChanged();
+		partial void OnCUSTOMER_NAMEChanging(string value);
+		partial void OnCUSTOMER_NAMEChanged();
+		partial void OnINVOICE_DAY_OF_MONTHChanging(int value);
+		partial void OnINVOICE_DAY_OF_MONTHChanged();
+		partial void OnDELETEDChanging(char value);
+		partial void OnDELETEDChanged();
+		#endregion
+		/// <summary>
+		/// As with SUPPLIER, the callbacks keep each job card's and invoice's CUSTOMER reference in
+		/// step with this customer's sets.
+		/// </summary>
+		public CUSTOMER()
+		{
+			this._JOBCARDs = new EntitySet<JOBCARD>(new Action<JOBCARD>(this.attach_JOBCARDs), new Action<JOBCARD>(this.detach_JOBCARDs));
+			this._INVOICEs = new EntitySet<INVOICE>(new Action<INVOICE>(this.attach_INVOICEs), new Action<INVOICE>(this.detach_INVOICEs));
+			OnCreated();
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CUSTOMER_ID", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true)]
+		public long CUSTOMER_ID
+		{
+			get
+			{
+				return this._CUSTOMER_ID;
+			}
+			set
+			{
+				if ((this._CUSTOMER_ID != value))
+				{
+					this.OnCUSTOMER_IDChanging(value);
+					this.SendPropertyChanging();
+					this._CUSTOMER_ID = value;
+					this.SendPropertyChanged("CUSTOMER_ID");
+					this.OnCUSTOMER_IDChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CUSTOMER_NAME", DbType="VarChar(128) NOT NULL", CanBeNull=false)]
+		public string CUSTOMER_NAME
+		{
+			get
+			{
+				return this._CUSTOMER_NAME;
+			}
+			set
+			{
+				if ((this._CUSTOMER_NAME != value))
+				{
+					this.OnCUSTOMER_NAMEChanging(value);
+					this.SendPropertyChanging();
+					this._CUSTOMER_NAME = value;
+					this.SendPropertyChanged("CUSTOMER_NAME");
+					this.OnCUSTOMER_NAMEChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_INVOICE_DAY_OF_MONTH", DbType="Int NOT NULL")]
+		public int INVOICE_DAY_OF_MONTH
+		{
+			get
+			{
+				return this._INVOICE_DAY_OF_MONTH;
+			}
+			set
+			{
+				if ((this._INVOICE_DAY_OF_MONTH != value))
+				{
+					this.OnINVOICE_DAY_OF_MONTHChanging(value);
+					this.SendPropertyChanging();
+					this._INVOICE_DAY_OF_MONTH = value;
+					this.SendPropertyChanged("INVOICE_DAY_OF_MONTH");
+					this.OnINVOICE_DAY_OF_MONTHChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DELETED", DbType="Char(1) NOT NULL")]
+		public char DELETED
+		{
+			get
+			{
+				return this._DELETED;
+			}
+			set
+			{
+				if ((this._DELETED != value))
+				{
+					this.OnDELETEDChanging(value);
+					this.SendPropertyChanging();
+					this._DELETED = value;
+					this.SendPropertyChanged("DELETED");
+					this.OnDELETEDChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CUSTOMER_JOBCARD", Storage="_JOBCARDs", ThisKey="CUSTOMER_ID", OtherKey="CUSTOMER_ID")]
+		public EntitySet<JOBCARD> JOBCARDs
+		{
+			get
+			{
+				return this._JOBCARDs;
+			}
+			set
+			{
+				this._JOBCARDs.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="CUSTOMER_INVOICE", Storage="_INVOICEs", ThisKey="CUSTOMER_ID", OtherKey="CUSTOMER_ID")]
+		public EntitySet<INVOICE> INVOICEs
+		{
+			get
+			{
+				return this._INVOICEs;
+			}
+			set
+			{
+				this._INVOICEs.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void attach_JOBCARDs(JOBCARD entity)
+		{
+			this.SendPropertyChanging();
+			entity.CUSTOMER = this;
+		}
+		
+		private void detach_JOBCARDs(JOBCARD entity)
+		{
+			this.SendPropertyChanging();
+			entity.CUSTOMER = null;
+		}
+		
+		private void attach_INVOICEs(INVOICE entity)
+		{
+			this.SendPropertyChanging();
+			entity.CUSTOMER = this;
+		}
+		
+		private void detach_INVOICEs(INVOICE entity)
+		{
+			this.SendPropertyChanging();
+			entity.CUSTOMER = null;
+		}
+	}
+	
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.TIMESHEET")]
+	public partial class TIMESHEET : INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private long _TIMESHEET_ID;
+		
+		private long _JOB_ID;
+		
+		/// <summary>
+		/// Hours are single-precision floats, so sums across many entries can pick up rounding
+		/// error; for example, adding 0.1 hours ten times may not give exactly 1.
+		/// </summary>
+		private float _STD_HOURS;
+		
+		private float _OT1_HRS;
+		
+		private float _OT2_HRS;
+		
+		private string _COMMENT;
+		
+		/// <summary>
+		/// The column is SmallDateTime, which keeps minutes only and has a narrower date range than
+		/// DateTime, so seconds are lost and dates outside that range fail at submit.
+		/// </summary>
+		private System.DateTime _DATE;
+		
+		private string _ACTIVITY_TYPE;
+		
+		private string _ACTIVITY_CODE;
+		
+		private System.Nullable<long> _RENUMERATION_ID;
+		
+		private System.Nullable<long> _INVOICE_ID;
+		
+		/// <summary>
+		/// As on CUSTOMER, DELETED defaults to '\0' on a new timesheet entry.
+		/// </summary>
+		private char _DELETED;
+		
+		private EntityRef<JOBCARD> _JOBCARD;
+		
+		private EntityRef<RENUMERATION> _RENUMERATION;
+		
+		private EntityRef<INVOICE> _INVOICE;
+		#region Extensibility Method Definitions
+		partial void OnCreated();
+		partial void OnTIMESHEET_IDChanging(long value);
+		partial void OnTIMESHEET_IDChanged();
+		partial void OnJOB_IDChanging(long value);
+		partial void OnJOB_IDChanged();
+		partial void OnSTD_HOURSChanging(float value);
+		partial void OnSTD_HOURSChanged();
+		partial void OnOT1_HRSChanging(float value);
+		partial void OnOT1_HRSChanged();
+		partial void OnOT2_HRSChanging(float value);
+		partial void OnOT2_HRSChanged();
+		partial void OnCOMMENTChanging(string value);
+		partial void OnCOMMENTChanged();
+		partial void OnDATEChanging(System.DateTime value);
+		partial void OnDATEChanged();
+		partial void OnACTIVITY_TYPEChanging(string value);
+		partial void OnACTIVITY_TYPEChanged();
+		partial void OnACTIVITY_CODEChanging(string value);
+		partial void OnACTIVITY_CODEChanged();
+		partial void OnRENUMERATION_IDChanging(System.Nullable<long> value);
+		partial void OnRENUMERATION_IDChanged();
+		partial void OnINVOICE_IDChanging(System.Nullable<long> value);
+		partial void OnINVOICE_IDChanged();
+		partial void OnDELETEDChanging(char value);
+		partial void OnDELETEDChanged();
+		#endregion
+		/// <summary>
+		/// The references start empty and unassigned, so the first assignment of JOBCARD,
+		/// RENUMERATION or INVOICE always runs the setter body even when null is given.
+		/// </summary>
+		public TIMESHEET()
+		{
+			this._JOBCARD = default(EntityRef<JOBCARD>);
+			this._RENUMERATION = default(EntityRef<RENUMERATION>);
+			this._INVOICE = default(EntityRef<INVOICE>);
+			OnCreated();
+		}
+		
+		/// <summary>
+		/// TIMESHEET_ID remains 0 until the entry is inserted and the database identity is read
+		/// back.
+		/// </summary>
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TIMESHEET_ID", AutoSync=AutoSync.OnInsert, DbType="BigInt NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true)]
+		public long TIMESHEET_ID
+		{
+			get
+			{
+				return this._TIMESHEET_ID;
+			}
+			set
+			{
+				if ((this._TIMESHEET_ID != value))
+				{
+					this.OnTIMESHEET_IDChanging(value);
+					this.SendPropertyChanging();
+					this._TIMESHEET_ID = value;
+					this.SendPropertyChanged("TIMESHEET_ID");
+					this.OnTIMESHEET_IDChanged();
+				}
+			}
+		}
+		
+		/// <summary>
+		/// JOB_ID is required; a new entry must be given a job card or a valid JOB_ID before it is
+		/// submitted.
+		/// </summary>
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_JOB_ID", DbType="BigInt NOT NULL")]
+		public long JOB_ID
+		{
+			get
+			{
+				return this._JOB_ID;
+			}
+			set
+			{
+				if ((this._JOB_ID != value))
+				{
+					// Setting the raw key while the JOBCARD reference is loaded or assigned
+					// throws, so the key cannot drift from the attached entity; change the link
+					// through JOBCARD instead, or set JOB_ID before the reference is touched.
+					if (this._JOBCARD.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.OnJOB_IDChanging(value);
+					this.SendPropertyChanging();
+					this._JOB_ID = value;
+					this.SendPropertyChanged("JOB_ID");
+					this.OnJOB_IDChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_STD_HOURS", DbType="Real NOT NULL")]
+		public float STD_HOURS
+		{
+			get
+			{
+				return this._STD_HOURS;
+			}
+			set
+			{
+				if ((this._STD_HOURS != value))
+				{
+					this.OnSTD_HOURSChanging(value);
+					this.SendPropertyChanging();
+					this._STD_HOURS = value;
+					this.SendPropertyChanged("STD_HOURS");
+					this.OnSTD_HOURSChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OT1_HRS", DbType="Real NOT NULL")]
+		public float OT1_HRS
+		{
+			get
+			{
+				return this._OT1_HRS;
+			}
+			set
+			{
+				if ((this._OT1_HRS != value))
+				{
+					this.OnOT1_HRSChanging(value);
+					this.SendPropertyChanging();
+					this._OT1_HRS = value;
+					this.SendPropertyChanged("OT1_HRS");
+					this.OnOT1_HRSChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_OT2_HRS", DbType="Real NOT NULL")]
+		public float OT2_HRS
+		{
+			get
+			{
+				return this._OT2_HRS;
+			}
+			set
+			{
+				if ((this._OT2_HRS != value))
+				{
+					this.OnOT2_HRSChanging(value);
+					this.SendPropertyChanging();
+					this._OT2_HRS = value;
+					this.SendPropertyChanged("OT2_HRS");
+					this.OnOT2_HRSChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_COMMENT", DbType="VarChar(MAX)")]
+		public string COMMENT
+		{
+			get
+			{
+				return this._COMMENT;
+			}
+			set
+			{
+				if ((this._COMMENT != value))
+				{
+					this.OnCOMMENTChanging(value);
+					this.SendPropertyChanging();
+					this._COMMENT = value;
+					this.SendPropertyChanged("COMMENT");
+					this.OnCOMMENTChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DATE", DbType="SmallDateTime NOT NULL")]
+		public System.DateTime DATE
+		{
+			get
+			{
+				return this._DATE;
+			}
+			set
+			{
+				if ((this._DATE != value))
+				{
+					this.OnDATEChanging(value);
+					this.SendPropertyChanging();
+					this._DATE = value;
+					this.SendPropertyChanged("DATE");
+					this.OnDATEChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ACTIVITY_TYPE", DbType="VarChar(50)")]
+		public string ACTIVITY_TYPE
+		{
+			get
+			{
+				return this._ACTIVITY_TYPE;
+			}
+			set
+			{
+				if ((this._ACTIVITY_TYPE != value))
+				{
+					this.OnACTIVITY_TYPEChanging(value);
+					this.SendPropertyChanging();
+					this._ACTIVITY_TYPE = value;
+					this.SendPropertyChanged("ACTIVITY_TYPE");
+					this.OnACTIVITY_TYPEChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ACTIVITY_CODE", DbType="VarChar(50)")]
+		public string ACTIVITY_CODE
+		{
+			get
+			{
+				return this._ACTIVITY_CODE;
+			}
+			set
+			{
+				if ((this._ACTIVITY_CODE != value))
+				{
+					this.OnACTIVITY_CODEChanging(value);
+					this.SendPropertyChanging();
+					this._ACTIVITY_CODE = value;
+					this.SendPropertyChanged("ACTIVITY_CODE");
+					this.OnACTIVITY_CODEChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_RENUMERATION_ID", DbType="BigInt")]
+		public System.Nullable<long> RENUMERATION_ID
+		{
+			get
+			{
+				return this._RENUMERATION_ID;
+			}
+			set
+			{
+				if ((this._RENUMERATION_ID != value))
+				{
+					// Once RENUMERATION is loaded or assigned, this key is locked and changing it
+					// throws; to move the entry to another payment run, assign the RENUMERATION
+					// property, which rewrites this key itself.
+					if (this._RENUMERATION.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.OnRENUMERATION_IDChanging(value);
+					this.SendPropertyChanging();
+					this._RENUMERATION_ID = value;
+					this.SendPropertyChanged("RENUMERATION_ID");
+					this.OnRENUMERATION_IDChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_INVOICE_ID", DbType="BigInt")]
+		public System.Nullable<long> INVOICE_ID
+		{
+			get
+			{
+				return this._INVOICE_ID;
+			}
+			set
+			{
+				if ((this._INVOICE_ID != value))
+				{
+					// Once INVOICE is loaded or assigned, this key is locked and changing it
+					// throws; to re-invoice an entry, assign the INVOICE property so both sides of
+					// the link stay in step.
+					if (this._INVOICE.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.OnINVOICE_IDChanging(value);
+					this.SendPropertyChanging();
+					this._INVOICE_ID = value;
+					this.SendPropertyChanged("INVOICE_ID");
+					this.OnINVOICE_IDChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_DELETED", DbType="Char(1) NOT NULL")]
+		public char DELETED
+		{
+			get
+			{
+				return this._DELETED;
+			}
+			set
+			{
+				if ((this._DELETED != value))
+				{
+					this.OnDELETEDChanging(value);
+					this.SendPropertyChanging();
+					this._DELETED = value;
+					this.SendPropertyChanged("DELETED");
+					this.OnDELETEDChanged();
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="JOBCARD_TIMESHEET", Storage="_JOBCARD", ThisKey="JOB_ID", OtherKey="JOB_ID", IsForeignKey=true)]
+		public JOBCARD JOBCARD
+		{
+			get
+			{
+				return this._JOBCARD.Entity;
+			}
+			set
+			{
+				JOBCARD previousValue = this._JOBCARD.Entity;
+				// The second test lets the first assignment run even when the value equals the
+				// current null entity, so assigning null to a never-loaded reference still marks
+				// it assigned and clears JOB_ID.
+				if (((previousValue != value) 
+							|| (this._JOBCARD.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						// The reference is cleared before removing this entry from the old job
+						// card's set, because the removal calls back into this setter through the
+						// set's detach handler; clearing first makes that callback a no-op instead
+						// of a loop.
+						this._JOBCARD.Entity = null;
+						previousValue.TIMESHEETs.Remove(this);
+					}
+					this._JOBCARD.Entity = value;
+					if ((value != null))
+					{
+						value.TIMESHEETs.Add(this);
+						// The key is copied from the job card at assignment time; for a job card
+						// not yet inserted this is its unsaved id, which LINQ to SQL updates when
+						// both are submitted together.
+						this._JOB_ID = value.JOB_ID;
+					}
+					else
+					{
+						// Clearing the job card sets JOB_ID to 0 rather than null, since the
+						// column is NOT NULL; submitting the entry in this state will fail the
+						// foreign key unless a job card is assigned again.
+						this._JOB_ID = default(long);
+					}
+					this.SendPropertyChanged("JOBCARD");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="RENUMERATION_TIMESHEET", Storage="_RENUMERATION", ThisKey="RENUMERATION_ID", OtherKey="RENUMERATION_ID", IsForeignKey=true)]
+		public RENUMERATION RENUMERATION
+		{
+			get
+			{
+				return this._RENUMERATION.Entity;
+			}
+			set
+			{
+				RENUMERATION previousValue = this._RENUMERATION.Entity;
+				if (((previousValue != value) 
+							|| (this._RENUMERATION.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						// As with JOBCARD, the reference is emptied before removal so the detach
+						// callback from RENUMERATION.TIMESHEETs finds nothing to undo.
+						this._RENUMERATION.Entity = null;
+						previousValue.TIMESHEETs.Remove(this);
+					}
+					this._RENUMERATION.Entity = value;
+					if ((value != null))
+					{
+						value.TIMESHEETs.Add(this);
+						this._RENUMERATION_ID = value.RENUMERATION_ID;
+					}
+					else
+					{
+						// Unlike JOB_ID, this key is nullable, so unlinking a payment run stores
+						// null and the entry becomes unpaid again rather than pointing at id 0.
+						this._RENUMERATION_ID = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("RENUMERATION");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="INVOICE_TIMESHEET", Storage="_INVOICE", ThisKey="INVOICE_ID", OtherKey="INVOICE_ID", IsForeignKey=true)]
+		public INVOICE INVOICE
+		{
+			get
+			{
+				return this._INVOICE.Entity;
+			}
+			set
+			{
+				INVOICE previousValue = this._INVOICE.Entity;
+				if (((previousValue != value) 
+							|| (this._INVOICE.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						// Emptied before removal so the detach callback from INVOICE.TIMESHEETs
+						// does not re-enter this setter with the old invoice.
+						this._INVOICE.Entity = null;
+						previousValue.TIMESHEETs.Remove(this);
+					}
+					this._INVOICE.Entity = value;
+					if ((value != null))
+					{
+						value.TIMESHEETs.Add(this);
+						this._INVOICE_ID = value.INVOICE_ID;
+					}
+					else
+					{
+						// Unlinking stores null, which marks the entry as not yet invoiced.
+						this._INVOICE_ID = default(Nullable<long>);
+					}
+					this.SendPropertyChanged("INVOICE");
+				}
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+	}
+	#endregion
+}
