@@ -18,6 +18,22 @@ namespace MIDANIX
         private Range range;
 
         /// <summary>
+        /// Writes the invoice as a new workbook, the summary on the first sheet and the job lines
+        /// on a second, and shows it.
+        /// </summary>
+        public void Create(MELDAREL_INVOICE Invoice)
+        {
+            objBooks = objAppl.Workbooks;
+            objBook = objBooks.Add();
+            objSheets = objBook.Worksheets;
+            objSheet = (_Worksheet)objSheets[1];
+            WriteInvoiceSummery(objSheet, Invoice, 0);
+            objSheet = (_Worksheet)objSheets.Add(After: objSheet);
+            WriteJobLines(objSheet, Invoice, 0);
+            objAppl.Visible = true;
+        }
+
+        /// <summary>
         /// Sheet is used for styling and column fit, but values go to objSheet, so both must refer
         /// to the same worksheet for text and formatting to line up. Returns one past the last
         /// plant row.

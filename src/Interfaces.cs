@@ -9,4 +9,11 @@ namespace MIDANIX
     {
 
     }
+
+    /// <summary>
+    /// Marks the MELDAREL_ wrappers of editable entities; it holds no members.
+    /// </summary>
+    public interface IBTCEntity
+    {
+    }
 }

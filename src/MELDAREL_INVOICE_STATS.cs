@@ -17,5 +17,14 @@ namespace MIDANIX
         public List<MELDAREL_INVOICE_STATS_LINE> PlantNoLines = new List<MELDAREL_INVOICE_STATS_LINE>();
     }
 
-
+    /// <summary>
+    /// The hours of one position, worker or plant number
+    /// </summary>
+    public class MELDAREL_INVOICE_STATS_LINE
+    {
+        public string Description;
+        public float StdHours;
+        public float OT1Hours;
+        public float OT2Hours;
+    }
 }
