@@ -32,7 +32,7 @@ namespace MIDANIX
         {
             try
             {
-                _DataContext = new DataClasses1DataContext("Server=.\\SQLEXPRESS;Persist Security Info=False;Integrated Security=SSPI;database=" + DB_Name);
+                _DataContext = new DataClasses1DataContext(Properties.Settings.Default.MIDANIXConnectionString);
                 // Creation runs only on first use, when the database is not found on the local
                 // Express instance.
                 if (! _DataContext.DatabaseExists())
@@ -81,9 +81,9 @@ namespace MIDANIX
                 // process holds a session on the database being replaced.
                 _DataContext.Connection.Close();
                 _DataContext.Dispose();
-                _DataContext = new DataClasses1DataContext("Server=.\\SQLEXPRESS;Persist Security Info=False;Integrated Security=SSPI;database=master");
+                _DataContext = new DataClasses1DataContext(new System.Data.SqlClient.SqlConnectionStringBuilder(Properties.Settings.Default.MIDANIXConnectionString) { InitialCatalog = "master" }.ConnectionString);
 
-                string sqlConnectionString = "Server=.\\SQLEXPRESS;Persist Security Info=False;Integrated Security=SSPI;database=master";
+                string sqlConnectionString = new System.Data.SqlClient.SqlConnectionStringBuilder(Properties.Settings.Default.MIDANIXConnectionString) { InitialCatalog = "master" }.ConnectionString;
                 using (System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(sqlConnectionString))
                 {
                     con.Open();
