@@ -149,8 +149,8 @@ namespace MIDANIX
                 _Res.APPLICABLE_COEFICIENT_VALUE = _Res.SALARY_AFTER_LIMIT * _Res.APPLICABLE_COEFICIENT;
                 _Res.DEPENDANT_VALUE = ART65Table.Instance.GetDepandantVal(_Res.SALARY, _Res.Package.dbo.NUMBER_OF_DEPENDANTS);
                 _Res.IRPS_DEDUCTION = _Res.APPLICABLE_COEFICIENT_VALUE + _Res.DEPENDANT_VALUE;
-                // INSS is computed as a rate on the IRPS amount, not on gross.
-                _Res.INSS_DEDUCTION = _Res.IRPS_DEDUCTION * _Res.Package.dbo.INSS_RATE; ;
+                // INSS is the package's rate of the salary.
+                _Res.INSS_DEDUCTION = _Res.SALARY * _Res.Package.dbo.INSS_RATE; ;
                 _Res.TOTAL_DEDUCTION = _Res.IRPS_DEDUCTION + _Res.INSS_DEDUCTION;
                 _Res.NETT_SALARY = _Res.SALARY - _Res.TOTAL_DEDUCTION;
                 _dbo.GROSS_SALARY = (decimal)_Res.SALARY;

@@ -64,10 +64,9 @@ namespace MIDANIX
         
         public MELDAREL_SUPPLIERPACKAGE ApplicableSupplierPackage(DateTime SelectionDate)
         {
-            // FROM_TIME must be strictly before the date, so a package starting on SelectionDate
-            // itself does not apply that day. END_TIME is inclusive and null means open-ended.
-            // Returns null when none covers the date.
-            MELDAREL_SUPPLIERPACKAGE _Res = SupplierPackages.FirstOrDefault(p => p.dbo.FROM_TIME < SelectionDate && (!p.dbo.END_TIME.HasValue || p.dbo.END_TIME >= SelectionDate));
+            // A package applies from its FROM_TIME on, so on its first day too. END_TIME is
+            // inclusive and null means open-ended. Returns null when none covers the date.
+            MELDAREL_SUPPLIERPACKAGE _Res = SupplierPackages.FirstOrDefault(p => p.dbo.FROM_TIME <= SelectionDate && (!p.dbo.END_TIME.HasValue || p.dbo.END_TIME >= SelectionDate));
             return (_Res);
         }
 

@@ -48,13 +48,14 @@ namespace MIDANIX
         {
             //discard any changes to the DB objects
             //useful if you read the object, make changes (which are cached) and then accidently make another read that commits the cached changes
+            //updates get the stored values back, inserts are dropped, deletes are cancelled
             System.Data.Linq.ChangeSet set = x.GetChangeSet();
             foreach (var item in set.Updates)
-                x.GetTable(item.GetType()).DeleteOnSubmit(item);
+                x.Refresh(System.Data.Linq.RefreshMode.OverwriteCurrentValues, item);
             foreach (var item in set.Inserts)
                 x.GetTable(item.GetType()).DeleteOnSubmit(item);
             foreach (var item in set.Deletes)
-                x.GetTable(item.GetType()).DeleteOnSubmit(item);
+                x.GetTable(item.GetType()).InsertOnSubmit(item);
         }
 
         public string Backup(string FileName)

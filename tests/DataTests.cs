@@ -46,7 +46,7 @@ namespace MIDANIX.Tests
         }
 
         [Fact]
-        public void Packages_EndTheDayBeforeTheNextAndApplyInTheirRange()
+        public void Packages_EndTheDayBeforeTheNextAndApplyFromTheirFirstDay()
         {
             var supplier = Make.Supplier("Pat", "Pack");
             var january = Make.Package(supplier, new DateTime(2026, 1, 1));
@@ -57,9 +57,9 @@ namespace MIDANIX.Tests
                 Assert.Null(stored.SUPPLIER_PACKAGEs.Single(p => p.SUPPLIERPACKAGE_ID == march.dbo.SUPPLIERPACKAGE_ID).END_TIME);
             }
             Assert.Null(supplier.ApplicableSupplierPackage(new DateTime(2025, 12, 31)));
-            Assert.Same(january, supplier.ApplicableSupplierPackage(new DateTime(2026, 1, 2)));
+            Assert.Same(january, supplier.ApplicableSupplierPackage(new DateTime(2026, 1, 1)));
             Assert.Same(january, supplier.ApplicableSupplierPackage(new DateTime(2026, 2, 28)));
-            Assert.Same(march, supplier.ApplicableSupplierPackage(new DateTime(2026, 3, 2)));
+            Assert.Same(march, supplier.ApplicableSupplierPackage(new DateTime(2026, 3, 1)));
 
             march.Delete();
             using (var stored = Database.Stored())
@@ -111,6 +111,27 @@ namespace MIDANIX.Tests
                 Assert.Equal('Y', stored.JOBCARDs.Single(j => j.JOB_ID == job.dbo.JOB_ID).DELETED);
             }
             Assert.DoesNotContain(job, ListOfObjects.Jobs);
+        }
+
+        [Fact]
+        public void DiscardUpdates_DropsInsertsRestoresEditsAndCancelsDeletes()
+        {
+            var edited = Make.Supplier("Dora", "Disc");
+            var deleted = Make.Supplier("Otto", "Other");
+            edited.dbo.NAME = "Changed";
+            DB.Instance.x.SUPPLIERs.InsertOnSubmit(new SUPPLIER { NAME = "Never", SURNAME = "Saved", DELETED = 'N' });
+            DB.Instance.x.SUPPLIERs.DeleteOnSubmit(deleted.dbo);
+
+            DB.Instance.DiscardUpdates();
+            DB.Instance.x.SubmitChanges();
+
+            Assert.Equal("Dora", edited.dbo.NAME);
+            using (var stored = Database.Stored())
+            {
+                Assert.Equal("Dora", stored.SUPPLIERs.Single(s => s.SUPPLIER_ID == edited.dbo.SUPPLIER_ID).NAME);
+                Assert.Equal(1, stored.SUPPLIERs.Count(s => s.SUPPLIER_ID == deleted.dbo.SUPPLIER_ID));
+                Assert.Equal(0, stored.SUPPLIERs.Count(s => s.NAME == "Never"));
+            }
         }
 
         [Fact]
