@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Microsoft.Office.Interop.Excel;
 
 namespace MIDANIX
@@ -16,6 +17,26 @@ namespace MIDANIX
         private Workbooks objBooks;
         private Sheets objSheets;
         private _Worksheet objSheet;
+
+        /// <summary>
+        /// Writes the remunerations as a new workbook, the pay blocks stacked on the first sheet
+        /// and the job lines of each on a second, and shows it.
+        /// </summary>
+        public void Create(List<MELDAREL_RENUMERATION> Renumerations)
+        {
+            objBooks = objAppl.Workbooks;
+            objBook = objBooks.Add();
+            objSheets = objBook.Worksheets;
+            objSheet = (_Worksheet)objSheets[1];
+            int line = 0;
+            foreach (MELDAREL_RENUMERATION Renumeration in Renumerations)
+                line = WriteRenumerationBlock(objSheet, Renumeration, line);
+            objSheet = (_Worksheet)objSheets.Add(After: objSheet);
+            line = 0;
+            foreach (MELDAREL_RENUMERATION Renumeration in Renumerations)
+                line = WriteJobLines(objSheet, Renumeration, line);
+            objAppl.Visible = true;
+        }
 
         /// <summary>
         /// Each block uses a fixed 13 rows whether or not a package exists, so blocks stacked by
