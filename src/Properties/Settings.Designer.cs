@@ -25,7 +25,7 @@ namespace MIDANIX.Properties {
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.ConnectionString)]
-        [global::System.Configuration.DefaultSettingValueAttribute("Data Source=127.0.0.1,1433;Initial Catalog=MIDANIX;Persist Security Info=True;User ID=midanix;Password=midanix")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Data Source=127.0.0.1,1433;Initial Catalog=MIDANIX;Persist Security Info=True;User ID=midanix;Password=midanix;ConnectRetryCount=0")]
         public string MIDANIXConnectionString {
             get {
                 return ((string)(this["MIDANIXConnectionString"]));

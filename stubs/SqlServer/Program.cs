@@ -130,6 +130,7 @@ namespace SqlServerStandIn
         public Session(Server server, TcpClient client, int spid)
         {
             this.server = server; this.client = client; Spid = spid;
+            client.NoDelay = true;
             stream = client.GetStream();
         }
 

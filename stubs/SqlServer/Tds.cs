@@ -173,9 +173,10 @@ namespace SqlServerStandIn
             {
                 int chunk = Math.Min(packetSize - 8, body.Length - offset);
                 bool last = offset + chunk >= body.Length;
-                var header = new byte[] { 4, (byte)(last ? 1 : 0), (byte)((chunk + 8) >> 8), (byte)(chunk + 8), 0, 0, (byte)id++, 0 };
-                stream.Write(header, 0, 8);
-                stream.Write(body, offset, chunk);
+                var packet = new byte[chunk + 8];
+                new byte[] { 4, (byte)(last ? 1 : 0), (byte)((chunk + 8) >> 8), (byte)(chunk + 8), 0, 0, (byte)id++, 0 }.CopyTo(packet, 0);
+                Array.Copy(body, offset, packet, 8, chunk);
+                stream.Write(packet, 0, packet.Length);
                 offset += chunk;
             } while (offset < body.Length);
             stream.Flush();
