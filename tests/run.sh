@@ -9,6 +9,7 @@ mono stubs/SqlServer/bin/Debug/net48/SqlServer.exe "$data" > "$data.log" 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null; rm -rf "$data" "$data.log"' EXIT
 for _ in $(seq 100); do (: > /dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.1; done
+kill -0 $server 2>/dev/null || { cat "$data.log"; exit 1; }
 runner=${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 passed=0 failed=0 rc=0
 for filter in "-notrait Category=Restore -notrait Category=RestoreError" "-trait Category=Restore" "-trait Category=RestoreError"; do
