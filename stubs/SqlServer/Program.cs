@@ -480,7 +480,7 @@ namespace SqlServerStandIn
                         rows.Add(row);
                     }
                     for (int i = 0; i < types.Count; i++)
-                        if (types[i] == null || types[i].Name == "integer" && rows.Count > 0 && !(rows[0][i] is long))
+                        if (types[i] == null)
                             types[i] = SqlType.Of(rows.Select(r => r[i]).FirstOrDefault(v => v != null && !(v is DBNull)));
                     w.ColumnMetadata(names, types);
                     foreach (var row in rows)

@@ -107,12 +107,9 @@ namespace SqlServerStandIn
                 case "bigint": case "integer": Byte(0x26); Byte(8); break;
                 case "int": Byte(0x26); Byte(4); break;
                 case "smallint": Byte(0x26); Byte(2); break;
-                case "tinyint": Byte(0x26); Byte(1); break;
-                case "bit": Byte(0x68); Byte(1); break;
                 case "real": Byte(0x6D); Byte(4); break;
                 case "float": Byte(0x6D); Byte(8); break;
                 case "money": Byte(0x6E); Byte(8); break;
-                case "smallmoney": Byte(0x6E); Byte(4); break;
                 case "smalldatetime": Byte(0x6F); Byte(4); break;
                 case "datetime": Byte(0x6F); Byte(8); break;
                 case "char": case "varchar":
@@ -128,8 +125,8 @@ namespace SqlServerStandIn
             bool isNull = v == null || v is DBNull;
             switch (t.Name)
             {
-                case "bigint": case "integer": case "int": case "smallint": case "tinyint": case "bit":
-                    int size = t.Name == "int" ? 4 : t.Name == "smallint" ? 2 : t.Name == "tinyint" || t.Name == "bit" ? 1 : 8;
+                case "bigint": case "integer": case "int": case "smallint":
+                    int size = t.Name == "int" ? 4 : t.Name == "smallint" ? 2 : 8;
                     if (isNull) { Byte(0); break; }
                     Byte(size); Bytes(BitConverter.GetBytes(Convert.ToInt64(v)), size); break;
                 case "real": case "float":
@@ -137,11 +134,10 @@ namespace SqlServerStandIn
                     if (t.Name == "real") { Byte(4); Bytes(BitConverter.GetBytes(Convert.ToSingle(v))); }
                     else { Byte(8); Bytes(BitConverter.GetBytes(Convert.ToDouble(v))); }
                     break;
-                case "money": case "smallmoney":
+                case "money":
                     if (isNull) { Byte(0); break; }
                     long money = (long)Math.Round(Convert.ToDecimal(v) * 10000);
-                    if (t.Name == "smallmoney") { Byte(4); Int((int)money); }
-                    else { Byte(8); Int((int)(money >> 32)); Int((int)(money & 0xFFFFFFFF)); }
+                    Byte(8); Int((int)(money >> 32)); Int((int)(money & 0xFFFFFFFF));
                     break;
                 case "smalldatetime": case "datetime":
                     if (isNull) { Byte(0); break; }
@@ -211,22 +207,11 @@ namespace SqlServerStandIn
             byte type = Byte();
             switch (type)
             {
-                case 0x30: case 0x32: return (long)Byte();
-                case 0x34: return (long)BitConverter.ToInt16(Bytes(2), 0);
-                case 0x38: return (long)Int();
-                case 0x7F: return Long();
-                case 0x3B: return (double)BitConverter.ToSingle(Bytes(4), 0);
-                case 0x3E: return BitConverter.ToDouble(Bytes(8), 0);
-                case 0x3A: return SmallDateTime();
-                case 0x3D: return DateTime8();
-                case 0x3C: return Money8();
-                case 0x7A: return Int() / 10000m;
-                case 0x24: case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F:
+                case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F:
                 {
                     Byte();
                     int len = Byte();
                     if (len == 0) return null;
-                    if (type == 0x24) return new Guid(Bytes(16)).ToString();
                     if (type == 0x26 || type == 0x68)
                         return len == 1 ? Byte() : len == 2 ? BitConverter.ToInt16(Bytes(2), 0) : len == 4 ? Int() : Long();
                     if (type == 0x6D) return len == 4 ? BitConverter.ToSingle(Bytes(4), 0) : BitConverter.ToDouble(Bytes(8), 0);
@@ -241,26 +226,14 @@ namespace SqlServerStandIn
                     bool positive = Byte() == 1;
                     var digits = new byte[16];
                     Array.Copy(Bytes(len - 1), digits, len - 1);
-                    var value = new decimal(BitConverter.ToInt32(digits, 0), BitConverter.ToInt32(digits, 4), BitConverter.ToInt32(digits, 8), !positive, (byte)scale);
-                    return value;
+                    return new decimal(BitConverter.ToInt32(digits, 0), BitConverter.ToInt32(digits, 4), BitConverter.ToInt32(digits, 8), !positive, (byte)scale);
                 }
-                case 0x28: { int len = Byte(); return len == 0 ? (object)null : Date(); }
-                case 0x2A:
-                {
-                    int scale = Byte(), len = Byte();
-                    if (len == 0) return null;
-                    var time = Bytes(len - 3);
-                    long units = 0;
-                    for (int i = time.Length - 1; i >= 0; i--) units = units * 256 + time[i];
-                    return Date().AddTicks(units * (long)Math.Pow(10, 7 - scale));
-                }
-                case 0xA7: case 0xAF: case 0xE7: case 0xEF: case 0xA5: case 0xAD:
+                case 0xA7: case 0xAF: case 0xE7: case 0xEF:
                 {
                     int max = UShort();
-                    if (type != 0xA5 && type != 0xAD) Bytes(5);
+                    Bytes(5);
                     byte[] bytes = max == 0xFFFF ? Plp() : ShortBytes();
                     if (bytes == null) return null;
-                    if (type == 0xA5 || type == 0xAD) return bytes;
                     return (type == 0xE7 || type == 0xEF ? Encoding.Unicode : Ansi).GetString(bytes);
                 }
                 default:
@@ -283,6 +256,5 @@ namespace SqlServerStandIn
         DateTime SmallDateTime() { int days = UShort(); return new DateTime(1900, 1, 1).AddDays(days).AddMinutes(UShort()); }
         DateTime DateTime8() { int days = Int(); return new DateTime(1900, 1, 1).AddDays(days).AddMilliseconds(Math.Round((uint)Int() / 0.3)); }
         decimal Money8() { long high = Int(); long low = (uint)Int(); return ((high << 32) | low) / 10000m; }
-        DateTime Date() { var b = Bytes(3); return new DateTime(1, 1, 1).AddDays(b[0] | b[1] << 8 | b[2] << 16); }
     }
 }
