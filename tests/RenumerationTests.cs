@@ -36,7 +36,7 @@ namespace MIDANIX.Tests
                 var jobs = stored.JOBCARDs.Where(j => j.JOB_ID >= first.dbo.JOB_ID && j.JOB_ID <= last.dbo.JOB_ID + 1).OrderBy(j => j.JOB_ID).ToList();
                 Assert.Equal("YYN", new string(jobs.Select(j => j.RENUMERATED).ToArray()));
             }
-            Assert.Empty(Make.Renumeration(rex, 7).Timesheet.Where(t => t.dbo.RENUMERATION_ID == null));
+            Assert.Empty(Make.Renumeration(rex, 7).Timesheet);
         }
 
         [Fact]
