@@ -121,7 +121,7 @@ namespace SqlServerStandIn
         readonly NetworkStream stream;
         public readonly int Spid;
         public volatile string Database;
-        string loginDatabase, user;
+        string loginDatabase;
         int packetSize = 4096;
         SqliteConnection db;
         SqliteTransaction transaction;
@@ -229,7 +229,7 @@ namespace SqlServerStandIn
             var r = new TdsReader(message);
             int requested = BitConverter.ToInt32(message, 8);
             Func<int, string> field = at => { r.Position = BitConverter.ToUInt16(message, at); return r.Unicode(BitConverter.ToUInt16(message, at + 2)); };
-            user = field(40);
+            string user = field(40);
             string database = field(68);
             if (database == "") database = "master";
             try
