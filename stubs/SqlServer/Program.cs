@@ -363,41 +363,6 @@ namespace SqlServerStandIn
         {
             int done = rpc ? 0xFF : 0xFD;
             Match m;
-            if ((m = Sql.Command(statement, @"SET\s+\w+.*")).Success || (m = Sql.Command(statement, @"ALTER\s+TABLE\s+.*\bFOREIGN\s+KEY\b.*")).Success)
-            {
-                w.Done(done, TdsWriter.DoneMore, TdsWriter.CmdOther, 0);
-                return;
-            }
-            if ((m = Sql.Command(statement, @"USE\s+(?<db>\S+)")).Success)
-            {
-                string database = Sql.Name(m.Groups["db"].Value), old = Database;
-                server.CheckOpen(database, this);
-                UseDatabase(database);
-                w.EnvChange(1, database, old);
-                w.Done(done, TdsWriter.DoneMore, TdsWriter.CmdOther, 0);
-                return;
-            }
-            if ((m = Sql.Command(statement, @"CREATE\s+DATABASE\s+(?<db>\S+)")).Success)
-            {
-                string database = Sql.Name(m.Groups["db"].Value);
-                if (server.Exists(database))
-                    throw new SqlError(1801, "Database '" + database + "' already exists. Choose a different database name.");
-                using (var created = new SqliteConnection("Data Source=" + server.FileOf(database))) created.Open();
-                w.Done(done, TdsWriter.DoneMore, TdsWriter.CmdOther, 0);
-                return;
-            }
-            if ((m = Sql.Command(statement, @"(?<op>BACKUP|RESTORE)\s+DATABASE\s+(?<db>\S+)\s+(TO|FROM)\s+DISK\s*=\s*(?<file>\S+)")).Success)
-            {
-                BackupRestore(m.Groups["op"].Value.ToUpperInvariant(), Sql.Name(m.Groups["db"].Value), Sql.Literal(m.Groups["file"].Value, parameters));
-                w.Done(done, TdsWriter.DoneMore, TdsWriter.CmdOther, 0);
-                return;
-            }
-            if ((m = Sql.Command(statement, @"ALTER\s+DATABASE\s+(?<db>\S+)\s+SET\s+(?<mode>SINGLE_USER|MULTI_USER)(\s+WITH\s+ROLLBACK\s+IMMEDIATE)?")).Success)
-            {
-                server.SetSingleUser(Sql.Name(m.Groups["db"].Value), m.Groups["mode"].Value.ToUpperInvariant() == "SINGLE_USER", this);
-                w.Done(done, TdsWriter.DoneMore, TdsWriter.CmdOther, 0);
-                return;
-            }
             if ((m = Sql.Command(statement, @"SELECT\s+spid\s+FROM\s+master\.sys\.sysprocesses\s+WHERE\s+dbid\s*=\s*DB_ID\s*\(\s*N?'(?<db>[^']*)'\s*\)")).Success)
             {
                 var spid = new SqlType { Name = "smallint" };
@@ -407,17 +372,42 @@ namespace SqlServerStandIn
                 w.Done(done, TdsWriter.DoneMore | TdsWriter.DoneCount, TdsWriter.CmdSelect, others.Count);
                 return;
             }
-            if ((m = Sql.Command(statement, @"(EXEC(UTE)?\s*\(\s*')?KILL\s+(?<spid>\d+)('\s*\))?")).Success)
+            // Server commands: each changes state and answers with a DONE and no rows.
+            if (Sql.Command(statement, @"SET\s+\w+.*").Success || Sql.Command(statement, @"ALTER\s+TABLE\s+.*\bFOREIGN\s+KEY\b.*").Success)
+            {
+            }
+            else if ((m = Sql.Command(statement, @"USE\s+(?<db>\S+)")).Success)
+            {
+                string database = Sql.Name(m.Groups["db"].Value), old = Database;
+                server.CheckOpen(database, this);
+                UseDatabase(database);
+                w.EnvChange(1, database, old);
+            }
+            else if ((m = Sql.Command(statement, @"CREATE\s+DATABASE\s+(?<db>\S+)")).Success)
+            {
+                string database = Sql.Name(m.Groups["db"].Value);
+                if (server.Exists(database))
+                    throw new SqlError(1801, "Database '" + database + "' already exists. Choose a different database name.");
+                using (var created = new SqliteConnection("Data Source=" + server.FileOf(database))) created.Open();
+            }
+            else if ((m = Sql.Command(statement, @"(?<op>BACKUP|RESTORE)\s+DATABASE\s+(?<db>\S+)\s+(TO|FROM)\s+DISK\s*=\s*(?<file>\S+)")).Success)
+                BackupRestore(m.Groups["op"].Value.ToUpperInvariant(), Sql.Name(m.Groups["db"].Value), Sql.Literal(m.Groups["file"].Value, parameters));
+            else if ((m = Sql.Command(statement, @"ALTER\s+DATABASE\s+(?<db>\S+)\s+SET\s+(?<mode>SINGLE_USER|MULTI_USER)(\s+WITH\s+ROLLBACK\s+IMMEDIATE)?")).Success)
+                server.SetSingleUser(Sql.Name(m.Groups["db"].Value), m.Groups["mode"].Value.ToUpperInvariant() == "SINGLE_USER", this);
+            else if ((m = Sql.Command(statement, @"(EXEC(UTE)?\s*\(\s*')?KILL\s+(?<spid>\d+)('\s*\))?")).Success)
             {
                 int spid = int.Parse(m.Groups["spid"].Value);
                 var target = server.Find(spid);
                 if (target == this) throw new SqlError(6104, "Cannot use KILL to kill your own process.");
                 if (target == null) throw new SqlError(6106, "Process ID " + spid + " is not an active process ID.");
                 target.Kill();
-                w.Done(done, TdsWriter.DoneMore, TdsWriter.CmdOther, 0);
+            }
+            else
+            {
+                Query(Sql.Rewrite(statement), parameters, done, w);
                 return;
             }
-            Query(Sql.Rewrite(statement), parameters, done, w);
+            w.Done(done, TdsWriter.DoneMore, TdsWriter.CmdOther, 0);
         }
 
         void BackupRestore(string operation, string database, string file)
