@@ -44,6 +44,7 @@ namespace MIDANIX
                     from t in DB.Instance.x.TIMESHEETs
                     join j in DB.Instance.x.JOBCARDs on t.JOB_ID equals j.JOB_ID
                     where t.RENUMERATION_ID == null
+                        && t.DELETED == (int)EMGlobal.DeleteLevel.Normal && j.DELETED == (int)EMGlobal.DeleteLevel.Normal
                         && j.SUPPLIER_ID == Supplier_id
                         && j.DATE >= Startdate
                         && j.DATE <= Enddate
@@ -52,7 +53,7 @@ namespace MIDANIX
             Invoice_Timesheets = CompiledQuery.Compile<DataClasses1DataContext, long, IQueryable<TIMESHEET>>(
                 (db, Invoice_id) =>
                     from t in db.TIMESHEETs
-                    where t.INVOICE_ID != null && t.INVOICE_ID == Invoice_id
+                    where t.INVOICE_ID != null && t.INVOICE_ID == Invoice_id && t.DELETED == (int)EMGlobal.DeleteLevel.Normal
                     select t);
 
             // Same inclusive job-date range as the supplier query, but this one filters on invoice
@@ -62,6 +63,7 @@ namespace MIDANIX
                     from t in DB.Instance.x.TIMESHEETs
                     join j in DB.Instance.x.JOBCARDs on t.JOB_ID equals j.JOB_ID
                     where t.INVOICE_ID == null
+                        && t.DELETED == (int)EMGlobal.DeleteLevel.Normal && j.DELETED == (int)EMGlobal.DeleteLevel.Normal
                         && j.CUSTOMER_ID == Customer_id
                         && j.DATE >= Startdate
                         && j.DATE <= Enddate

@@ -61,8 +61,7 @@ namespace MIDANIX
                 if (_Timesheet == null)
                 {
                     _Timesheet = new List<MELDAREL_TIMESHEET>();
-                    // This query has no DELETED filter, so soft-deleted timesheets are loaded too.
-                    foreach (TIMESHEET dbo in DB.Instance.x.TIMESHEETs.Where(t => t.JOB_ID == _dbo.JOB_ID))
+                    foreach (TIMESHEET dbo in DB.Instance.x.TIMESHEETs.Where(t => t.JOB_ID == _dbo.JOB_ID && t.DELETED == (int)EMGlobal.DeleteLevel.Normal))
                     {
                         // The constructor adds itself to _Timesheet, so the result needs no Add.
                         MELDAREL_TIMESHEET timesheet = new MELDAREL_TIMESHEET(dbo, this);

@@ -114,6 +114,28 @@ namespace MIDANIX.Tests
         }
 
         [Fact]
+        public void DeletedTimeSheet_StaysOffTheJobAtTheNextStart()
+        {
+            var job = Make.Job(Make.Supplier("Tess", "Trim"), "Acme", new DateTime(2026, 9, 15), "PL-8", new float[] { 6, 0, 0 }, new float[] { 5, 0, 0 });
+            job.Timesheet.Single(t => t.dbo.STD_HOURS == 5).Delete();
+
+            var next = new MELDAREL_JOB(DB.Instance.x.JOBCARDs.Single(j => j.JOB_ID == job.dbo.JOB_ID));
+            Assert.Equal(new[] { 6f }, next.Timesheet.Select(t => t.dbo.STD_HOURS));
+            Assert.Equal(new[] { 6f }, Make.Invoice("Acme", 9).Timesheet.Select(t => t.dbo.STD_HOURS));
+        }
+
+        [Fact]
+        public void DeletedJobCard_LeavesTheMonthsInvoiceAndPay()
+        {
+            var supplier = Make.Supplier("Del", "Dane");
+            var kept = Make.Job(supplier, "Gamma", new DateTime(2026, 8, 3), "PL-2", new float[] { 8, 0, 0 });
+            Make.Job(supplier, "Gamma", new DateTime(2026, 8, 4), "PL-2", new float[] { 7, 0, 0 }).Delete();
+
+            Assert.Equal(new[] { kept }, Make.Invoice("Gamma", 8).Timesheet.Select(t => t.Job));
+            Assert.Equal(new[] { kept }, Make.Renumeration(supplier, 8).Timesheet.Select(t => t.Job));
+        }
+
+        [Fact]
         public void DiscardUpdates_DropsInsertsRestoresEditsAndCancelsDeletes()
         {
             var edited = Make.Supplier("Dora", "Disc");

@@ -41,6 +41,21 @@ namespace MIDANIX.Tests
         }
 
         [Fact]
+        public void DeletedTimeSheet_StaysOffTheIssuedInvoiceAtTheNextStart()
+        {
+            var ola = Make.Supplier("Ola", "Oak", "Rigger");
+            Make.Job(ola, "Acme", new DateTime(2026, 11, 2), "PL-3", new float[] { 8, 0, 0 }, new float[] { 3, 0, 0 });
+            Make.Job(ola, "Acme", new DateTime(2026, 11, 3), "PL-3", new float[] { 8, 0, 0 }, new float[] { 7.5f, 0, 0 });
+            var invoice = Make.Invoice("Acme", 11);
+            Shown.Of(() => invoice.Issue());
+
+            invoice.Timesheet.Single(t => t.dbo.STD_HOURS == 3).Delete();
+            Assert.Equal(23.5f, invoice.Timesheet.Sum(t => t.dbo.STD_HOURS));
+            var next = new MELDAREL_INVOICE(DB.Instance.x.INVOICEs.Single(i => i.INVOICE_ID == invoice.dbo.INVOICE_ID));
+            Assert.Equal(new[] { 8f, 8f, 7.5f }, next.Timesheet.Select(t => t.dbo.STD_HOURS));
+        }
+
+        [Fact]
         public void Issue_MarksTheInvoiceIssuedAndShowsItsWorkbook()
         {
             var una = Make.Supplier("Una", "Udo", "Rigger");
