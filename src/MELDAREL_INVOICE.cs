@@ -236,11 +236,9 @@ namespace MIDANIX
         {
             get
             {
-                // Uses _Timesheet directly, not the lazy property, so Timesheet or
-                // AttachAllNewWork must have run first or this throws on null.
                 MELDAREL_INVOICE_STATS R = new MELDAREL_INVOICE_STATS()
                 {
-                    PositionLines = _Timesheet
+                    PositionLines = Timesheet
                         .GroupBy(t => t.Job.Supplier.dbo.POSITION)
                         .Select(g => new MELDAREL_INVOICE_STATS_LINE
                         {
@@ -249,7 +247,7 @@ namespace MIDANIX
                             OT1Hours = g.Sum(c => c.dbo.OT1_HRS),
                             OT2Hours = g.Sum(c => c.dbo.OT2_HRS)
                         }).ToList(),
-                    NameLines = _Timesheet
+                    NameLines = Timesheet
                         .GroupBy(t => t.Job.Supplier.FullName)
                         .Select(g => new MELDAREL_INVOICE_STATS_LINE
                         {
@@ -258,7 +256,7 @@ namespace MIDANIX
                             OT1Hours = g.Sum(c => c.dbo.OT1_HRS),
                             OT2Hours = g.Sum(c => c.dbo.OT2_HRS)
                         }).ToList(),
-                    PlantNoLines = _Timesheet
+                    PlantNoLines = Timesheet
                         .GroupBy(t => t.Job.dbo.PLANT_NO)
                         .Select(g => new MELDAREL_INVOICE_STATS_LINE
                         {
@@ -316,7 +314,7 @@ namespace MIDANIX
         {
             // Every attached job is marked invoiced, including jobs that still have timesheets
             // left off this invoice.
-            foreach (MELDAREL_TIMESHEET T in _Timesheet)
+            foreach (MELDAREL_TIMESHEET T in Timesheet)
             {                
                 // Sets INVOICE_ID only once the invoice has a database ID, so Insert must submit
                 // the invoice before this runs.

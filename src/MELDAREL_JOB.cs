@@ -148,7 +148,7 @@ namespace MIDANIX
             // set through the Job setter.
             DB.Instance.x.SubmitChanges(ConflictMode.FailOnFirstConflict);
             //Time Sheet
-            foreach (MELDAREL_TIMESHEET T in _Timesheet)
+            foreach (MELDAREL_TIMESHEET T in Timesheet)
             {
                 T.Job = this;
                 T.Insert();            
@@ -161,10 +161,8 @@ namespace MIDANIX
         /// </summary>
         public void Update()
         {           
-            // Uses _Timesheet directly, so Timesheet must have been read first or this throws on
-            // null.
             DB.Instance.x.SubmitChanges(ConflictMode.FailOnFirstConflict);
-            foreach (MELDAREL_TIMESHEET T in _Timesheet)
+            foreach (MELDAREL_TIMESHEET T in Timesheet)
                 T.UpdateInsert();
         }
 

@@ -183,7 +183,7 @@ namespace MIDANIX
         /// </summary>
         private void UpdateTimeSheetLines()
         {
-            foreach (MELDAREL_TIMESHEET t in _Timesheet )
+            foreach (MELDAREL_TIMESHEET t in Timesheet )
             {
                 t.Renumeration = this;
                 t.Job.dbo.RENUMERATED = 'Y';

@@ -180,6 +180,8 @@ namespace MIDANIX
             _Job.Timesheet.Remove(this);
             if (_Invoice != null)
                 _Invoice.Timesheet.Remove(this);
+            if (_Renumeration != null)
+                _Renumeration.Timesheet.Remove(this);
         }
     }
 

@@ -104,11 +104,16 @@ namespace MIDANIX.Tests
 
             late.Delete();
             Assert.Equal(14f, job.Timesheet_StdHours);
+            var next = new MELDAREL_JOB(DB.Instance.x.JOBCARDs.Single(j => j.JOB_ID == job.dbo.JOB_ID));
+            next.dbo.SITE = "Yard";
+            next.Update();
+            Assert.Contains(Make.Job(supplier, "Beta", new DateTime(2026, 5, 5), "PL-3"), ListOfObjects.Jobs);
             job.Delete();
             using (var stored = Database.Stored())
             {
                 Assert.Equal('Y', stored.TIMESHEETs.Single(t => t.TIMESHEET_ID == late.dbo.TIMESHEET_ID).DELETED);
                 Assert.Equal('Y', stored.JOBCARDs.Single(j => j.JOB_ID == job.dbo.JOB_ID).DELETED);
+                Assert.Equal("Yard", stored.JOBCARDs.Single(j => j.JOB_ID == job.dbo.JOB_ID).SITE);
             }
             Assert.DoesNotContain(job, ListOfObjects.Jobs);
         }

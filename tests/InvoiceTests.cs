@@ -35,6 +35,14 @@ namespace MIDANIX.Tests
 
             Assert.Equal(invoice.dbo.INVOICE_NUMBER_PREFIX + (invoice.dbo.INVOICE_NUMBER + 1), new MELDAREL_INVOICE().GetNewInvoiceNumber());
 
+            var next = new MELDAREL_INVOICE(DB.Instance.x.INVOICEs.Single(i => i.INVOICE_ID == invoice.dbo.INVOICE_ID));
+            Assert.Equal(stats.PlantNoLines.Select(line), next.Statistics.PlantNoLines.Select(line));
+            next = new MELDAREL_INVOICE(next.dbo);
+            next.dbo.COMMENT = "Paid";
+            next.Update();
+            using (var stored = Database.Stored())
+                Assert.Equal("Paid", stored.INVOICEs.Single(i => i.INVOICE_ID == invoice.dbo.INVOICE_ID).COMMENT);
+
             var again = new MELDAREL_INVOICE { Customer = Database.Customer("Acme") };
             again.AttachAllNewWork(Make.Month(3));
             Assert.Empty(again.Timesheet);

@@ -37,6 +37,25 @@ namespace MIDANIX.Tests
                 Assert.Equal("YYN", new string(jobs.Select(j => j.RENUMERATED).ToArray()));
             }
             Assert.Empty(Make.Renumeration(rex, 7).Timesheet);
+
+            var next = new MELDAREL_RENUMERATION(renumeration.dbo);
+            next.dbo.PROCESSED = 'Y';
+            next.Update();
+            using (var stored = Database.Stored())
+                Assert.Equal('Y', stored.RENUMERATIONs.Single(r => r.RENUMERATION_ID == renumeration.dbo.RENUMERATION_ID).PROCESSED);
+        }
+
+        [Fact]
+        public void DeletedTimeSheet_LeavesThePay()
+        {
+            var sue = Make.Supplier("Sue", "Sheet");
+            Make.Package(sue, new DateTime(2026, 1, 1));
+            Make.Job(sue, "Beta", new DateTime(2026, 5, 6), "PL-1", new float[] { 8, 0, 0 }, new float[] { 2, 0, 0 });
+            var renumeration = Make.Renumeration(sue, 5);
+
+            renumeration.Timesheet.Single(t => t.dbo.STD_HOURS == 2).Delete();
+
+            Assert.Equal(8, renumeration.Calculate().NORMAL_HOURS);
         }
 
         [Fact]
