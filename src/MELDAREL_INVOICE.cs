@@ -46,9 +46,8 @@ namespace MIDANIX
         {
             _dbo = Invoice;
 
-            // Throws if the customer is not in ListOfObjects.Customers, so customers must be
-            // loaded before any invoice is wrapped.
-            _Customer = ListOfObjects.Customers.First(c => c.dbo.CUSTOMER_ID == _dbo.CUSTOMER_ID);
+            // A customer deleted since is no longer listed, so its own row is wrapped instead.
+            _Customer = ListOfObjects.Customers.FirstOrDefault(c => c.dbo.CUSTOMER_ID == _dbo.CUSTOMER_ID) ?? new MELDAREL_CUSTOMER(_dbo.CUSTOMER);
         }
 
         /// <summary>

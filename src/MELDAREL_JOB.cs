@@ -44,9 +44,10 @@ namespace MIDANIX
             : base()
         {
             _dbo = Jobcard;
-            // Throws if the supplier or customer is not already loaded into ListOfObjects.
-            Supplier = ListOfObjects.Suppiers.First(s => s.dbo.SUPPLIER_ID == _dbo.SUPPLIER_ID);
-            Customer = ListOfObjects.Customers.First(c => c.dbo.CUSTOMER_ID == _dbo.CUSTOMER_ID);
+            // A supplier or customer deleted since is no longer listed, so its own row is wrapped
+            // instead.
+            Supplier = ListOfObjects.Suppiers.FirstOrDefault(s => s.dbo.SUPPLIER_ID == _dbo.SUPPLIER_ID) ?? new MELDAREL_SUPPLIER(_dbo.SUPPLIER);
+            Customer = ListOfObjects.Customers.FirstOrDefault(c => c.dbo.CUSTOMER_ID == _dbo.CUSTOMER_ID) ?? new MELDAREL_CUSTOMER(_dbo.CUSTOMER);
             _dbo.DELETED = 'N';
         }
 

@@ -59,8 +59,8 @@ namespace MIDANIX
         public MELDAREL_RENUMERATION(RENUMERATION Renum)
         {
             _dbo = Renum;
-            // Throws if the supplier is not among the cached suppliers.
-            _Supplier = ListOfObjects.Suppiers.First(c => c.dbo.SUPPLIER_ID == _dbo.SUPPLIER_ID);
+            // A supplier deleted since is no longer listed, so its own row is wrapped instead.
+            _Supplier = ListOfObjects.Suppiers.FirstOrDefault(c => c.dbo.SUPPLIER_ID == _dbo.SUPPLIER_ID) ?? new MELDAREL_SUPPLIER(_dbo.SUPPLIER);
         }
         #endregion
 

@@ -119,6 +119,24 @@ namespace MIDANIX.Tests
         }
 
         [Fact]
+        public void RowsOfADeletedSupplierOrCustomer_StillLoadAtTheNextStart()
+        {
+            var gone = DB.Instance.x.CUSTOMERs.Single(c => c.CUSTOMER_NAME == "Gone");
+            var invoice = new INVOICE { CUSTOMER_ID = gone.CUSTOMER_ID, INVOICE_DATE = new DateTime(2026, 2, 1), INVOICE_PERIOD_START = new DateTime(2026, 1, 1), INVOICE_PERIOD_END = new DateTime(2026, 1, 31), ISSUED = 'Y' };
+            DB.Instance.x.INVOICEs.InsertOnSubmit(invoice);
+            DB.Instance.x.SubmitChanges();
+            var lee = Make.Supplier("Lee", "Left");
+            var job = Make.Job(lee, "Gamma", new DateTime(2026, 2, 2), "PL-1", new float[] { 4, 0, 0 });
+            var renumeration = Make.Renumeration(lee, 2);
+            renumeration.InsertUpdate();
+            lee.Delete();
+
+            Assert.Equal("Gone", new MELDAREL_INVOICE(invoice).Customer.dbo.CUSTOMER_NAME);
+            Assert.Equal("Lee Left", new MELDAREL_JOB(job.dbo).Supplier.FullName);
+            Assert.Equal("Lee Left", new MELDAREL_RENUMERATION(renumeration.dbo).Supplier.FullName);
+        }
+
+        [Fact]
         public void DeletedTimeSheet_StaysOffTheJobAtTheNextStart()
         {
             var job = Make.Job(Make.Supplier("Tess", "Trim"), "Acme", new DateTime(2026, 9, 15), "PL-8", new float[] { 6, 0, 0 }, new float[] { 5, 0, 0 });
