@@ -76,6 +76,7 @@ namespace MIDANIX
 
         public string Restore(string FileName)
         {
+            string Command3 = "ALTER DATABASE " + DB_Name + " SET Multi_User";
             try
             {
                 // The context is rebuilt on master because the restore cannot run while this
@@ -113,10 +114,9 @@ namespace MIDANIX
 
 
                 // Single-user mode with immediate rollback keeps new sessions out between the
-                // kills and the restore; multi-user is set back only after the restore succeeds.
+                // kills and the restore; multi-user is set back after it, and after a failure too.
                 string Command = "ALTER DATABASE " + DB_Name + " SET Single_User WITH Rollback Immediate";
                 string Command2 = "RESTORE DATABASE " + DB_Name + " FROM DISK = {0}";
-                string Command3 = "ALTER DATABASE " + DB_Name + " SET Multi_User";
                 x.ExecuteCommand(Command);
                 // The file name goes in as a {0} parameter, while the database name is
                 // concatenated into the text.
@@ -130,6 +130,9 @@ namespace MIDANIX
             }
             catch (Exception exc)
             {
+                // The program goes on after a failed restore, on its own database again.
+                x.ExecuteCommand(Command3);
+                _DataContext = new DataClasses1DataContext(Properties.Settings.Default.MIDANIXConnectionString);
                 return exc.Message;
             }
         }

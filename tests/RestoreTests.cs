@@ -53,7 +53,12 @@ namespace MIDANIX.Tests
             Assert.Contains("Cannot open backup device", answer);
             SqlConnection.ClearAllPools();
             using (var stored = Database.Stored())
+            {
+                stored.Connection.Open();
                 Assert.Equal(before, stored.SUPPLIERs.Count());
+                // The program goes on, on its database, which others may open too.
+                Assert.Equal(before, DB.Instance.x.SUPPLIERs.Count());
+            }
         }
     }
 }
