@@ -34,9 +34,8 @@ namespace MIDANIX
         }
 
         /// <summary>
-        /// Sheet is used for styling and column fit, but values go to objSheet, so both must refer
-        /// to the same worksheet for text and formatting to line up. Returns one past the last
-        /// plant row.
+        /// Writes the invoice's header and its hours per position, supplier and plant number on
+        /// Sheet. Returns one past the last plant row.
         /// </summary>
         public int WriteInvoiceSummery(_Worksheet Sheet, MELDAREL_INVOICE Invoice, int StartLine)
         {
@@ -53,15 +52,15 @@ namespace MIDANIX
             // The header occupies rows StartLine+1 to StartLine+5, with row StartLine itself left
             // empty. For example, StartLine 10 puts the customer name in row 11 and the invoice
             // period end in row 15.
-            objSheet.Cells[statstart + 1, 1] = Invoice.Customer.dbo.CUSTOMER_NAME;
-            objSheet.Cells[statstart + 2, 1] = "INVOICE NUMBER";
-            objSheet.Cells[statstart + 2, 2] = Invoice.GetInvoiceNumber();
-            objSheet.Cells[statstart + 3, 1] = "INVOICE DATE";
-            objSheet.Cells[statstart + 3, 2] = Invoice.dbo.INVOICE_DATE.ToShortDateString();
-            objSheet.Cells[statstart + 4, 1] = "INVOICE PERIOD START";
-            objSheet.Cells[statstart + 4, 2] = Invoice.dbo.INVOICE_PERIOD_START.ToShortDateString();
-            objSheet.Cells[statstart + 5, 1] = "INVOICE PERIOD END";
-            objSheet.Cells[statstart + 5, 2] =  Invoice.dbo.INVOICE_PERIOD_END.ToShortDateString();
+            Sheet.Cells[statstart + 1, 1] = Invoice.Customer.dbo.CUSTOMER_NAME;
+            Sheet.Cells[statstart + 2, 1] = "INVOICE NUMBER";
+            Sheet.Cells[statstart + 2, 2] = Invoice.GetInvoiceNumber();
+            Sheet.Cells[statstart + 3, 1] = "INVOICE DATE";
+            Sheet.Cells[statstart + 3, 2] = Invoice.dbo.INVOICE_DATE.ToShortDateString();
+            Sheet.Cells[statstart + 4, 1] = "INVOICE PERIOD START";
+            Sheet.Cells[statstart + 4, 2] = Invoice.dbo.INVOICE_PERIOD_START.ToShortDateString();
+            Sheet.Cells[statstart + 5, 1] = "INVOICE PERIOD END";
+            Sheet.Cells[statstart + 5, 2] =  Invoice.dbo.INVOICE_PERIOD_END.ToShortDateString();
 
             ExcelHelper h = new ExcelHelper(Sheet);
             h.BackgroundFill(statstart + 1, 1);
@@ -79,12 +78,12 @@ namespace MIDANIX
             line = statstart + 7;//new start line;
             int sLine = line;
 
-            objSheet.Cells[line, 1] = "HOURS PER POST TYPE";
+            Sheet.Cells[line, 1] = "HOURS PER POST TYPE";
             line++;
-            objSheet.Cells[line, 1] = "LINE DESCRIPTION";
-            objSheet.Cells[line, 2] = "STD HOURS";
-            objSheet.Cells[line, 3] = "OT1 HOURS";
-            objSheet.Cells[line, 4] = "OT2 HOURS";
+            Sheet.Cells[line, 1] = "LINE DESCRIPTION";
+            Sheet.Cells[line, 2] = "STD HOURS";
+            Sheet.Cells[line, 3] = "OT1 HOURS";
+            Sheet.Cells[line, 4] = "OT2 HOURS";
             // With no position lines, the block is only the title and column-heading rows, and the
             // borders still cover those two rows.
             foreach (MELDAREL_INVOICE_STATS_LINE HoursLine in stats.PositionLines)
@@ -92,10 +91,10 @@ namespace MIDANIX
 
                 MELDAREL_INVOICE_STATS_LINE l = HoursLine;
                 line++;
-                objSheet.Cells[line, 1] = l.Description;
-                objSheet.Cells[line, 2] = l.StdHours;
-                objSheet.Cells[line, 3] = l.OT1Hours;
-                objSheet.Cells[line, 4] = l.OT2Hours;
+                Sheet.Cells[line, 1] = l.Description;
+                Sheet.Cells[line, 2] = l.StdHours;
+                Sheet.Cells[line, 3] = l.OT1Hours;
+                Sheet.Cells[line, 4] = l.OT2Hours;
             }
 
             h.DrawAllBorders(allEdges: true, rowStart: sLine, colStart: 1, rowTo: line, colTo: 4);
@@ -109,21 +108,21 @@ namespace MIDANIX
             line = line + 2;//new start line;
             sLine = line;
 
-            objSheet.Cells[line, 1] = "HOURS PER SUPPLIER";
+            Sheet.Cells[line, 1] = "HOURS PER SUPPLIER";
             line++;
-            objSheet.Cells[line, 1] = "LINE DESCRIPTION";
-            objSheet.Cells[line, 2] = "STD HOURS";
-            objSheet.Cells[line, 3] = "OT1 HOURS";
-            objSheet.Cells[line, 4] = "OT2 HOURS";
+            Sheet.Cells[line, 1] = "LINE DESCRIPTION";
+            Sheet.Cells[line, 2] = "STD HOURS";
+            Sheet.Cells[line, 3] = "OT1 HOURS";
+            Sheet.Cells[line, 4] = "OT2 HOURS";
             foreach (MELDAREL_INVOICE_STATS_LINE NameLine in stats.NameLines)
             {
 
                 MELDAREL_INVOICE_STATS_LINE l = NameLine;
                 line++;
-                objSheet.Cells[line, 1] = l.Description;
-                objSheet.Cells[line, 2] = l.StdHours;
-                objSheet.Cells[line, 3] = l.OT1Hours;
-                objSheet.Cells[line, 4] = l.OT2Hours;
+                Sheet.Cells[line, 1] = l.Description;
+                Sheet.Cells[line, 2] = l.StdHours;
+                Sheet.Cells[line, 3] = l.OT1Hours;
+                Sheet.Cells[line, 4] = l.OT2Hours;
             }
             h.DrawAllBorders(allEdges: true, rowStart: sLine, colStart: 1, rowTo: line, colTo: 4);
             h.MergeAndCenter(sLine, 1, 4);
@@ -133,21 +132,21 @@ namespace MIDANIX
             line = line + 2;//new start line;
             sLine = line;
 
-            objSheet.Cells[line, 1] = "HOURS PER PLANT NO";
+            Sheet.Cells[line, 1] = "HOURS PER PLANT NO";
             line++;
-            objSheet.Cells[line, 1] = "LINE DESCRIPTION";
-            objSheet.Cells[line, 2] = "STD HOURS";
-            objSheet.Cells[line, 3] = "OT1 HOURS";
-            objSheet.Cells[line, 4] = "OT2 HOURS";
+            Sheet.Cells[line, 1] = "LINE DESCRIPTION";
+            Sheet.Cells[line, 2] = "STD HOURS";
+            Sheet.Cells[line, 3] = "OT1 HOURS";
+            Sheet.Cells[line, 4] = "OT2 HOURS";
             foreach (MELDAREL_INVOICE_STATS_LINE PlantLine in stats.PlantNoLines)
             {
 
                 MELDAREL_INVOICE_STATS_LINE l = PlantLine;
                 line++;
-                objSheet.Cells[line, 1] = l.Description;
-                objSheet.Cells[line, 2] = l.StdHours;
-                objSheet.Cells[line, 3] = l.OT1Hours;
-                objSheet.Cells[line, 4] = l.OT2Hours;
+                Sheet.Cells[line, 1] = l.Description;
+                Sheet.Cells[line, 2] = l.StdHours;
+                Sheet.Cells[line, 3] = l.OT1Hours;
+                Sheet.Cells[line, 4] = l.OT2Hours;
             }
             h.DrawAllBorders(allEdges: true, rowStart: sLine, colStart: 1, rowTo: line, colTo: 4);
             h.MergeAndCenter(sLine, 1, 4);

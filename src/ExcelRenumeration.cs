@@ -52,8 +52,7 @@ namespace MIDANIX
             Renumeration.Update();
 
             int line = StartLine;
-            // The name is written through objSheet, while the other cells use Sheet.
-            objSheet.Cells[line + 1, 1] = Renumeration.Supplier.dbo.NAME + " " + Renumeration.Supplier.dbo.SURNAME;
+            Sheet.Cells[line + 1, 1] = Renumeration.Supplier.dbo.NAME + " " + Renumeration.Supplier.dbo.SURNAME;
             if (r.Package != null)
             {
                 Sheet.Cells[line + 2, 1] = "NORMAL TIME";
@@ -152,7 +151,7 @@ namespace MIDANIX
         
         /// <summary>
         /// Same layout as the invoice job rows, with 17 columns and a header only when StartLine is
-        /// 0. Cells go to Sheet, but formatting and autofit go to objSheet.
+        /// 0.
         /// </summary>
         public int WriteJobLines(_Worksheet Sheet, MELDAREL_RENUMERATION Renumeration, int StartLine)
         {
@@ -202,16 +201,14 @@ namespace MIDANIX
                 Sheet.Cells[line, col = col + 1] = t.Job.dbo.CUSTOMER_NAME;
             }
 
-            // Formats rows 1 to line on objSheet. If Sheet is a different worksheet, the rows
-            // written above stay unstyled.
-            ExcelHelper h = new ExcelHelper(objSheet, 1, 1, line, col);
+            ExcelHelper h = new ExcelHelper(Sheet, 1, 1, line, col);
             h.AllignText(Constants.xlLeft, Constants.xlTop, false);
             h.DrawAllBorders(true);
             h.BackgroundFill(1);
             h.NumberFormatGeneral(colStart: 6);
             h.NumberFormatGeneral(colStart: 7);
             h.NumberFormatGeneral(colStart: 8);
-            range = objSheet.Columns;
+            range = Sheet.Columns;
             range.AutoFit();
 
             return line + 1;

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Microsoft.Office.Interop.Excel;
 using Xunit;
 
 namespace MIDANIX.Tests
@@ -82,6 +83,11 @@ namespace MIDANIX.Tests
                                  "HOURS PER PLANT NO", "LINE DESCRIPTION\tSTD HOURS\tOT1 HOURS\tOT2 HOURS", "PL-9\t12\t1\t0", "Sheet2" }, shown.Skip(7).Take(12));
             Assert.StartsWith("Job Number\tDate\tCustomer Name\tSupplier Name\tSupplier Type\tNormal Hours", shown[19]);
             Assert.Equal(2, shown.Skip(20).Count(l => l.Contains("\tAcme\tUna Udo\tRigger\t12\t1\t0\t\tPL-9")));
+
+            var excel = new Application();
+            _Worksheet sheet = excel.Workbooks.Add().Worksheets[1];
+            new ExcelInvoice().WriteInvoiceSummery(sheet, invoice, 0);
+            Assert.Equal(shown.Take(18), Shown.Of(() => excel.Visible = true).Split('\n').Take(18));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.Office.Interop.Excel;
 using Xunit;
 
 namespace MIDANIX.Tests
@@ -83,6 +84,11 @@ namespace MIDANIX.Tests
             Assert.Contains("\tNia Nopack\tWelder\t10\t0\t0\t\tPL-7", shown[20]);
             using (var stored = Database.Stored())
                 Assert.Equal('Y', stored.RENUMERATIONs.Single(r => r.RENUMERATION_ID == unpaid.dbo.RENUMERATION_ID).PROCESSED);
+
+            var excel = new Application();
+            _Worksheet sheet = excel.Workbooks.Add().Worksheets[1];
+            new ExcelRenumeration().WriteJobLines(sheet, paid, 0);
+            Assert.Equal(new[] { "Sheet1", shown[17], shown[18] }, Shown.Of(() => excel.Visible = true).Split('\n').Take(3));
         }
     }
 }
