@@ -328,11 +328,13 @@ namespace MIDANIX
         /// </summary>
         public void Insert()
         {
+            // Read before the row is stored, so the list's first load cannot hold it already.
+            List<MELDAREL_INVOICE> Invoices = ListOfObjects.Invoices;
             DB.Instance.x.INVOICEs.InsertOnSubmit(dbo);
             // This first submit makes the database assign INVOICE_ID, which UpdateTimesheetData
             // then copies onto each timesheet.
             DB.Instance.x.SubmitChanges(ConflictMode.FailOnFirstConflict);
-            ListOfObjects.Invoices.Add(this);
+            Invoices.Add(this);
             //Update our timesheets invoice ID
             UpdateTimesheetData();
         }

@@ -144,6 +144,8 @@ namespace MIDANIX
         /// </summary>
         public void Insert()
         {
+            // Read before the row is stored, so the list's first load cannot hold it already.
+            List<MELDAREL_JOB> Jobs = ListOfObjects.Jobs;
             DB.Instance.x.JOBCARDs.InsertOnSubmit(dbo);
             // The job is submitted first so JOB_ID is assigned before each timesheet's JOB_ID is
             // set through the Job setter.
@@ -154,7 +156,7 @@ namespace MIDANIX
                 T.Job = this;
                 T.Insert();            
             }
-            ListOfObjects.Jobs.Add(this);
+            Jobs.Add(this);
         }
 
         /// <summary>

@@ -196,10 +196,12 @@ namespace MIDANIX
         /// </summary>
         public void Insert()
         {
+            // Read before the row is stored, so the list's first load cannot hold it already.
+            List<MELDAREL_RENUMERATION> Renumerations = ListOfObjects.Renumerations;
             DB.Instance.x.RENUMERATIONs.InsertOnSubmit(dbo);
             DB.Instance.x.SubmitChanges(System.Data.Linq.ConflictMode.FailOnFirstConflict);
             UpdateTimeSheetLines();
-            ListOfObjects.Renumerations.Add(this);
+            Renumerations.Add(this);
         }
 
         public void Update()

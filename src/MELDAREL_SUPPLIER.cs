@@ -105,9 +105,11 @@ namespace MIDANIX
         {
             // Insert always resets DELETED, even on an object that had been marked deleted.
             _dbo.DELETED = 'N'; ;
+            // Read before the row is stored, so the list's first load cannot hold it already.
+            List<MELDAREL_SUPPLIER> Suppliers = ListOfObjects.Suppiers;
             DB.Instance.x.SUPPLIERs.InsertOnSubmit(_dbo);
             DB.Instance.x.SubmitChanges(System.Data.Linq.ConflictMode.FailOnFirstConflict);
-            ListOfObjects.Suppiers.Add(this);
+            Suppliers.Add(this);
         }
 
         public void Update()

@@ -67,12 +67,15 @@ namespace MIDANIX
         public void Insert()
         {
             _dbo.DELETED = 'N';
+            // Read before the row is stored, so the first load of the supplier's list, and of
+            // ListOfObjects' list that it is taken from, cannot hold it already.
+            List<MELDAREL_SUPPLIERPACKAGE> SupplierPackages = _Supplier.SupplierPackages;
             DB.Instance.x.SUPPLIER_PACKAGEs.InsertOnSubmit(dbo);
             DB.Instance.x.SubmitChanges(System.Data.Linq.ConflictMode.FailOnFirstConflict);
             // Must run after SubmitChanges so the row has its generated ID, and before alignment
             // so the new package takes part in it.
             ListOfObjects.SuppiersPackages.Add(this);
-            _Supplier.SupplierPackages.Add(this);
+            SupplierPackages.Add(this);
             AllignPackageDates();
         }
 

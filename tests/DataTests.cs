@@ -56,6 +56,7 @@ namespace MIDANIX.Tests
                 Assert.Equal(new DateTime(2026, 2, 28), stored.SUPPLIER_PACKAGEs.Single(p => p.SUPPLIERPACKAGE_ID == january.dbo.SUPPLIERPACKAGE_ID).END_TIME);
                 Assert.Null(stored.SUPPLIER_PACKAGEs.Single(p => p.SUPPLIERPACKAGE_ID == march.dbo.SUPPLIERPACKAGE_ID).END_TIME);
             }
+            Assert.Equal(new[] { january, march }, supplier.SupplierPackages);
             Assert.Null(supplier.ApplicableSupplierPackage(new DateTime(2025, 12, 31)));
             Assert.Same(january, supplier.ApplicableSupplierPackage(new DateTime(2026, 1, 1)));
             Assert.Same(january, supplier.ApplicableSupplierPackage(new DateTime(2026, 2, 28)));
