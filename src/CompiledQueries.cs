@@ -23,7 +23,7 @@ namespace MIDANIX
             // has no job cards.
             Supplier_LastJob = CompiledQuery.Compile<DataClasses1DataContext, long, JOBCARD>(
                 (db, Supplier_id) =>
-                    (from j in DB.Instance.x.JOBCARDs
+                    (from j in db.JOBCARDs
                      where j.SUPPLIER_ID == Supplier_id
                      orderby j.JOB_ID descending
                      select j).FirstOrDefault());
@@ -41,8 +41,8 @@ namespace MIDANIX
             // either day.
             SupplierJobTimesheets_NotRenumerated = CompiledQuery.Compile<DataClasses1DataContext, long, DateTime, DateTime, IQueryable<TIMESHEET>>(
                 (db, Supplier_id, Startdate, Enddate) =>
-                    from t in DB.Instance.x.TIMESHEETs
-                    join j in DB.Instance.x.JOBCARDs on t.JOB_ID equals j.JOB_ID
+                    from t in db.TIMESHEETs
+                    join j in db.JOBCARDs on t.JOB_ID equals j.JOB_ID
                     where t.RENUMERATION_ID == null
                         && t.DELETED == (int)EMGlobal.DeleteLevel.Normal && j.DELETED == (int)EMGlobal.DeleteLevel.Normal
                         && j.SUPPLIER_ID == Supplier_id
@@ -60,8 +60,8 @@ namespace MIDANIX
             // assignment instead of payment.
             CustomerJobTimesheets_NotOnInvoice = CompiledQuery.Compile<DataClasses1DataContext, long, DateTime, DateTime, IQueryable<TIMESHEET>>(
                 (db, Customer_id, Startdate, Enddate) =>
-                    from t in DB.Instance.x.TIMESHEETs
-                    join j in DB.Instance.x.JOBCARDs on t.JOB_ID equals j.JOB_ID
+                    from t in db.TIMESHEETs
+                    join j in db.JOBCARDs on t.JOB_ID equals j.JOB_ID
                     where t.INVOICE_ID == null
                         && t.DELETED == (int)EMGlobal.DeleteLevel.Normal && j.DELETED == (int)EMGlobal.DeleteLevel.Normal
                         && j.CUSTOMER_ID == Customer_id
