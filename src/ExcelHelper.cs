@@ -37,7 +37,7 @@ namespace MIDANIX
             {
                 // Builds an A1-style address such as "B3" to "D7". Row and column numbers are
                 // 1-based.
-                _R = _W[GetColAlpa(ColStart) + RowStart.ToString(), GetColAlpa(ColEnd) + RowEnd.ToString()];
+                _R = _W.get_Range(GetColAlpa(ColStart) + RowStart.ToString(), GetColAlpa(ColEnd) + RowEnd.ToString());
             }
             catch
             {
@@ -592,7 +592,7 @@ namespace MIDANIX
         {
             try
             {
-                Excel.Application objApp = new Excel.Application();
+                Excel.Application objApp = objSheet.Application;
 
                 objSheet.PageSetup.LeftHeader = "";
                 objSheet.PageSetup.LeftHeader = "";

@@ -22,7 +22,9 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Application
     {
-        public Workbooks Workbooks { get; } = new Workbooks();
+        public Application() { Workbooks = new Workbooks(this); }
+
+        public Workbooks Workbooks { get; }
 
         public bool Visible
         {
@@ -44,10 +46,13 @@ namespace Microsoft.Office.Interop.Excel
     public class Workbooks
     {
         internal List<_Workbook> Books = new List<_Workbook>();
+        private readonly Application Application;
+
+        internal Workbooks(Application Application) { this.Application = Application; }
 
         public _Workbook Add()
         {
-            var book = new _Workbook();
+            var book = new _Workbook(Application);
             Books.Add(book);
             return book;
         }
@@ -55,12 +60,21 @@ namespace Microsoft.Office.Interop.Excel
 
     public class _Workbook
     {
-        public Sheets Worksheets { get; } = new Sheets();
+        internal _Workbook(Application Application) { Worksheets = new Sheets(Application); }
+
+        public Sheets Worksheets { get; }
     }
 
     public class Sheets
     {
-        internal List<_Worksheet> List = new List<_Worksheet> { new _Worksheet("Sheet1") };
+        internal List<_Worksheet> List;
+        private readonly Application Application;
+
+        internal Sheets(Application Application)
+        {
+            this.Application = Application;
+            List = new List<_Worksheet> { new _Worksheet(Application, "Sheet1") };
+        }
 
         /// <summary>Index counts from 1.</summary>
         public dynamic this[object Index] { get { return List[(int)Index - 1]; } }
@@ -68,7 +82,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>A new sheet goes after After, before Before, or first.</summary>
         public dynamic Add(object Before = null, object After = null)
         {
-            var sheet = new _Worksheet("Sheet" + (List.Count + 1));
+            var sheet = new _Worksheet(Application, "Sheet" + (List.Count + 1));
             int at = After != null ? List.IndexOf((_Worksheet)After) + 1 : Before != null ? List.IndexOf((_Worksheet)Before) : 0;
             List.Insert(at, sheet);
             return sheet;
@@ -80,14 +94,16 @@ namespace Microsoft.Office.Interop.Excel
         internal const int MaxRow = 1048576, MaxCol = 16384;
         internal readonly Dictionary<Tuple<int, int>, object> Values = new Dictionary<Tuple<int, int>, object>();
 
-        public _Worksheet(string Name)
+        public _Worksheet(Application Application, string Name)
         {
+            this.Application = Application;
             this.Name = Name;
             Cells = new Range(this, 1, 1, MaxRow, MaxCol, 'C');
             Rows = new Range(this, 1, 1, MaxRow, MaxCol, 'R');
             Columns = new Range(this, 1, 1, MaxRow, MaxCol, 'L');
         }
 
+        public Application Application { get; }
         public string Name { get; set; }
         public Range Cells { get; }
         public Range Rows { get; }
@@ -95,13 +111,10 @@ namespace Microsoft.Office.Interop.Excel
         public PageSetup PageSetup { get; } = new PageSetup();
 
         /// <summary>The block between two A1-style corners, such as "B3" and "D7".</summary>
-        public Range this[string Cell1, string Cell2]
+        public Range get_Range(string Cell1, string Cell2)
         {
-            get
-            {
-                int[] a = Address(Cell1), b = Address(Cell2);
-                return new Range(this, a[0], a[1], b[0], b[1], 'C');
-            }
+            int[] a = Address(Cell1), b = Address(Cell2);
+            return new Range(this, a[0], a[1], b[0], b[1], 'C');
         }
 
         private static int[] Address(string Cell)
