@@ -117,8 +117,7 @@ namespace MIDANIX
         /// </summary>
         internal double GetLimitOnGross(double GROSS_SALARY)
         {
-            double _Res = _Lookup.First(a => GROSS_SALARY >= a.MinSal && GROSS_SALARY <  a.MaxSal).MinSal;
-            return (_Res);
+            return _Lookup.First(a => GROSS_SALARY >= a.MinSal && GROSS_SALARY <  a.MaxSal).MinSal;
         }
 
         /// <summary>
@@ -126,14 +125,12 @@ namespace MIDANIX
         /// </summary>
         internal double GetDepandantVal(double GROSS_SALARY, int Dependants)
         {
-            double _Res = _Lookup.First(a => GROSS_SALARY >= a.MinSal && GROSS_SALARY < a.MaxSal).DepandantVal[Math.Min(Dependants, 4)];
-            return (_Res);
+            return _Lookup.First(a => GROSS_SALARY >= a.MinSal && GROSS_SALARY < a.MaxSal).DepandantVal[Math.Min(Dependants, 4)];
         }
 
         internal double GetCoeficient(double GROSS_SALARY)
         {
-            double _Res = _Lookup.First(a => GROSS_SALARY >= a.MinSal && GROSS_SALARY < a.MaxSal).Coeficient;
-            return (_Res);
+            return _Lookup.First(a => GROSS_SALARY >= a.MinSal && GROSS_SALARY < a.MaxSal).Coeficient;
         }
     }
 

@@ -89,12 +89,11 @@ namespace MIDANIX
             foreach (MELDAREL_INVOICE_STATS_LINE HoursLine in stats.PositionLines)
             {
 
-                MELDAREL_INVOICE_STATS_LINE l = HoursLine;
                 line++;
-                Sheet.Cells[line, 1] = l.Description;
-                Sheet.Cells[line, 2] = l.StdHours;
-                Sheet.Cells[line, 3] = l.OT1Hours;
-                Sheet.Cells[line, 4] = l.OT2Hours;
+                Sheet.Cells[line, 1] = HoursLine.Description;
+                Sheet.Cells[line, 2] = HoursLine.StdHours;
+                Sheet.Cells[line, 3] = HoursLine.OT1Hours;
+                Sheet.Cells[line, 4] = HoursLine.OT2Hours;
             }
 
             h.DrawAllBorders(allEdges: true, rowStart: sLine, colStart: 1, rowTo: line, colTo: 4);
@@ -117,12 +116,11 @@ namespace MIDANIX
             foreach (MELDAREL_INVOICE_STATS_LINE NameLine in stats.NameLines)
             {
 
-                MELDAREL_INVOICE_STATS_LINE l = NameLine;
                 line++;
-                Sheet.Cells[line, 1] = l.Description;
-                Sheet.Cells[line, 2] = l.StdHours;
-                Sheet.Cells[line, 3] = l.OT1Hours;
-                Sheet.Cells[line, 4] = l.OT2Hours;
+                Sheet.Cells[line, 1] = NameLine.Description;
+                Sheet.Cells[line, 2] = NameLine.StdHours;
+                Sheet.Cells[line, 3] = NameLine.OT1Hours;
+                Sheet.Cells[line, 4] = NameLine.OT2Hours;
             }
             h.DrawAllBorders(allEdges: true, rowStart: sLine, colStart: 1, rowTo: line, colTo: 4);
             h.MergeAndCenter(sLine, 1, 4);
@@ -141,12 +139,11 @@ namespace MIDANIX
             foreach (MELDAREL_INVOICE_STATS_LINE PlantLine in stats.PlantNoLines)
             {
 
-                MELDAREL_INVOICE_STATS_LINE l = PlantLine;
                 line++;
-                Sheet.Cells[line, 1] = l.Description;
-                Sheet.Cells[line, 2] = l.StdHours;
-                Sheet.Cells[line, 3] = l.OT1Hours;
-                Sheet.Cells[line, 4] = l.OT2Hours;
+                Sheet.Cells[line, 1] = PlantLine.Description;
+                Sheet.Cells[line, 2] = PlantLine.StdHours;
+                Sheet.Cells[line, 3] = PlantLine.OT1Hours;
+                Sheet.Cells[line, 4] = PlantLine.OT2Hours;
             }
             h.DrawAllBorders(allEdges: true, rowStart: sLine, colStart: 1, rowTo: line, colTo: 4);
             h.MergeAndCenter(sLine, 1, 4);

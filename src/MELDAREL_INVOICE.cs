@@ -75,7 +75,7 @@ namespace MIDANIX
                     // getter would recurse.
                     foreach (var dboTimesheet in CompiledQueries.Invoice_Timesheets((DB.Instance.x), _dbo.INVOICE_ID))
                     {
-                        var x = new MELDAREL_TIMESHEET(dboTimesheet, this);
+                        new MELDAREL_TIMESHEET(dboTimesheet, this);
                     }
                 }
                 return _Timesheet;
@@ -91,8 +91,7 @@ namespace MIDANIX
             {
                 // Getting this list triggers the lazy load, so the first call may query the
                 // database.
-                float StdHrs = Timesheet.Sum(t => t.dbo.STD_HOURS);
-                return StdHrs;
+                return Timesheet.Sum(t => t.dbo.STD_HOURS);
             }
         }
 
@@ -103,8 +102,7 @@ namespace MIDANIX
         {
             get
             {
-                float OT1Hrs = Timesheet.Sum(t => t.dbo.OT1_HRS);
-                return OT1Hrs;
+                return Timesheet.Sum(t => t.dbo.OT1_HRS);
             }
         }
 
@@ -115,8 +113,7 @@ namespace MIDANIX
         {
             get
             {
-                float OT2Hrs = Timesheet.Sum(t => t.dbo.OT2_HRS);
-                return OT2Hrs;
+                return Timesheet.Sum(t => t.dbo.OT2_HRS);
             }
         }
 
@@ -219,12 +216,12 @@ namespace MIDANIX
             // for the same period.
             foreach (TIMESHEET dbo in CompiledQueries.Invoice_Timesheets((DB.Instance.x), this._dbo.INVOICE_ID))
             {
-                var t = new MELDAREL_TIMESHEET(dbo, this);//Re-Attach all this Invoice's work
+                new MELDAREL_TIMESHEET(dbo, this);//Re-Attach all this Invoice's work
             }
             //NOw attach new work for the period
             foreach (TIMESHEET dbo in CompiledQueries.CustomerJobTimesheets_NotOnInvoice((DB.Instance.x), this._dbo.CUSTOMER_ID, Period.StartDate, Period.EndDate))
             {
-                var t = new MELDAREL_TIMESHEET(dbo, this);
+                new MELDAREL_TIMESHEET(dbo, this);
             }
         }
 

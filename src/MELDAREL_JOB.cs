@@ -65,7 +65,7 @@ namespace MIDANIX
                     foreach (TIMESHEET dbo in DB.Instance.x.TIMESHEETs.Where(t => t.JOB_ID == _dbo.JOB_ID && t.DELETED == (int)EMGlobal.DeleteLevel.Normal))
                     {
                         // The constructor adds itself to _Timesheet, so the result needs no Add.
-                        MELDAREL_TIMESHEET timesheet = new MELDAREL_TIMESHEET(dbo, this);
+                        new MELDAREL_TIMESHEET(dbo, this);
                     }
                 }
                 return _Timesheet;
@@ -97,8 +97,7 @@ namespace MIDANIX
         {
             get
             {
-                float StdHrs = Timesheet.Sum(t => t.dbo.STD_HOURS);
-                return StdHrs;
+                return Timesheet.Sum(t => t.dbo.STD_HOURS);
             }
         }
 
@@ -109,8 +108,7 @@ namespace MIDANIX
         {
             get
             {
-                float OT1Hrs = Timesheet.Sum(t => t.dbo.OT1_HRS);
-                return OT1Hrs;
+                return Timesheet.Sum(t => t.dbo.OT1_HRS);
             }
         }
 
@@ -121,8 +119,7 @@ namespace MIDANIX
         {
             get
             {
-                float OT2Hrs = Timesheet.Sum(t => t.dbo.OT2_HRS);
-                return OT2Hrs;
+                return Timesheet.Sum(t => t.dbo.OT2_HRS);
             }
         }
 

@@ -90,7 +90,7 @@ namespace MIDANIX
                     _Timesheet = new List<MELDAREL_TIMESHEET>();
                     foreach (TIMESHEET t in CompiledQueries.Renumeration_Timesheets(DB.Instance.x, _dbo.RENUMERATION_ID))
                     {
-                        MELDAREL_TIMESHEET T = new MELDAREL_TIMESHEET(t, this);
+                        new MELDAREL_TIMESHEET(t, this);
                     }
                 }
                 return _Timesheet;
@@ -111,13 +111,11 @@ namespace MIDANIX
             _Timesheet = new List<MELDAREL_TIMESHEET>();
             foreach (TIMESHEET t in CompiledQueries.Renumeration_Timesheets(DB.Instance.x, _dbo.RENUMERATION_ID))
             {
-                TIMESHEET NewT = t;
-                MELDAREL_TIMESHEET T = new MELDAREL_TIMESHEET(NewT, this);
+                new MELDAREL_TIMESHEET(t, this);
             }
             foreach (TIMESHEET t in CompiledQueries.SupplierJobTimesheets_NotRenumerated(DB.Instance.x, dbo.SUPPLIER_ID, Period.StartDate, Period.EndDate))
             {
-                TIMESHEET NewT = t;
-                MELDAREL_TIMESHEET T = new MELDAREL_TIMESHEET(NewT, this);
+                new MELDAREL_TIMESHEET(t, this);
             }
         }
 

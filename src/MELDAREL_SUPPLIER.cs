@@ -66,8 +66,7 @@ namespace MIDANIX
         {
             // A package applies from its FROM_TIME on, so on its first day too. END_TIME is
             // inclusive and null means open-ended. Returns null when none covers the date.
-            MELDAREL_SUPPLIERPACKAGE _Res = SupplierPackages.FirstOrDefault(p => p.dbo.FROM_TIME <= SelectionDate && (!p.dbo.END_TIME.HasValue || p.dbo.END_TIME >= SelectionDate));
-            return (_Res);
+            return SupplierPackages.FirstOrDefault(p => p.dbo.FROM_TIME <= SelectionDate && (!p.dbo.END_TIME.HasValue || p.dbo.END_TIME >= SelectionDate));
         }
 
 
