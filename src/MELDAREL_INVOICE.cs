@@ -73,7 +73,7 @@ namespace MIDANIX
                     // Each MELDAREL_TIMESHEET constructor adds itself to this invoice's Timesheet, so
                     // the loop needs no Add; _Timesheet must be non-null before the loop or the
                     // getter would recurse.
-                    foreach (var dboTimesheet in CompiledQueries.Invoice_Timesheets((DB.Instance.x), _dbo.INVOICE_ID))
+                    foreach (var dboTimesheet in CompiledQueries.Invoice_Timesheets(DB.Instance.x, _dbo.INVOICE_ID))
                     {
                         new MELDAREL_TIMESHEET(dboTimesheet, this);
                     }
@@ -214,12 +214,12 @@ namespace MIDANIX
             _Timesheet = new List<MELDAREL_TIMESHEET>();
             // Re-reading attached work first keeps it on the invoice when new work is added again
             // for the same period.
-            foreach (TIMESHEET dbo in CompiledQueries.Invoice_Timesheets((DB.Instance.x), this._dbo.INVOICE_ID))
+            foreach (TIMESHEET dbo in CompiledQueries.Invoice_Timesheets(DB.Instance.x, this._dbo.INVOICE_ID))
             {
                 new MELDAREL_TIMESHEET(dbo, this);//Re-Attach all this Invoice's work
             }
             //NOw attach new work for the period
-            foreach (TIMESHEET dbo in CompiledQueries.CustomerJobTimesheets_NotOnInvoice((DB.Instance.x), this._dbo.CUSTOMER_ID, Period.StartDate, Period.EndDate))
+            foreach (TIMESHEET dbo in CompiledQueries.CustomerJobTimesheets_NotOnInvoice(DB.Instance.x, this._dbo.CUSTOMER_ID, Period.StartDate, Period.EndDate))
             {
                 new MELDAREL_TIMESHEET(dbo, this);
             }

@@ -148,7 +148,7 @@ namespace MIDANIX
                 _Res.DEPENDANT_VALUE = ART65Table.Instance.GetDepandantVal(_Res.SALARY, _Res.Package.dbo.NUMBER_OF_DEPENDANTS);
                 _Res.IRPS_DEDUCTION = _Res.APPLICABLE_COEFICIENT_VALUE + _Res.DEPENDANT_VALUE;
                 // INSS is the package's rate of the salary.
-                _Res.INSS_DEDUCTION = _Res.SALARY * _Res.Package.dbo.INSS_RATE; ;
+                _Res.INSS_DEDUCTION = _Res.SALARY * _Res.Package.dbo.INSS_RATE;
                 _Res.TOTAL_DEDUCTION = _Res.IRPS_DEDUCTION + _Res.INSS_DEDUCTION;
                 _Res.NETT_SALARY = _Res.SALARY - _Res.TOTAL_DEDUCTION;
                 _dbo.GROSS_SALARY = (decimal)_Res.SALARY;

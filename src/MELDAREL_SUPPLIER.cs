@@ -103,7 +103,7 @@ namespace MIDANIX
         public void Insert()
         {
             // Insert always resets DELETED, even on an object that had been marked deleted.
-            _dbo.DELETED = 'N'; ;
+            _dbo.DELETED = 'N';
             // Read before the row is stored, so the list's first load cannot hold it already.
             List<MELDAREL_SUPPLIER> Suppliers = ListOfObjects.Suppiers;
             DB.Instance.x.SUPPLIERs.InsertOnSubmit(_dbo);
@@ -120,7 +120,7 @@ namespace MIDANIX
         {
             // Soft delete: the row stays in the database with DELETED = 'Y' and is only dropped
             // from the in-memory list.
-            _dbo.DELETED = 'Y'; ;
+            _dbo.DELETED = 'Y';
             DB.Instance.x.SubmitChanges(System.Data.Linq.ConflictMode.FailOnFirstConflict);
             ListOfObjects.Suppiers.Remove(this);
         }      

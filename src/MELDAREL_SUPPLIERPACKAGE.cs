@@ -95,7 +95,7 @@ namespace MIDANIX
 
         public void Delete()
         {
-            _dbo.DELETED = 'Y'; ;
+            _dbo.DELETED = 'Y';
             DB.Instance.x.SubmitChanges(System.Data.Linq.ConflictMode.FailOnFirstConflict);
             // Removed from the lists before alignment so the soft-deleted package no longer splits
             // the date ranges of the remaining ones.
