@@ -14,7 +14,7 @@ namespace MIDANIX
 
         public SUPPLIER dbo { get { return _dbo; } set { _dbo = value; } }
 
-        private List<MELDAREL_SUPPLIERPACKAGE> _SupplierPackage = null;
+        private List<MELDAREL_SUPPLIERPACKAGE> _SupplierPackages = null;
 
         private MELDAREL_CUSTOMER _DefaultCustomer = null;
 
@@ -49,16 +49,16 @@ namespace MIDANIX
         {
             get
             {
-                if(_SupplierPackage == null)
+                if(_SupplierPackages == null)
                 {
-                    _SupplierPackage = new List<MELDAREL_SUPPLIERPACKAGE>();
-                    _SupplierPackage.AddRange(ListOfObjects.SuppiersPackages.Where(sp => sp.dbo.SUPPLIER_ID == _dbo.SUPPLIER_ID).OrderBy(sp => sp.dbo.FROM_TIME));
+                    _SupplierPackages = new List<MELDAREL_SUPPLIERPACKAGE>();
+                    _SupplierPackages.AddRange(ListOfObjects.SuppiersPackages.Where(sp => sp.dbo.SUPPLIER_ID == _dbo.SUPPLIER_ID).OrderBy(sp => sp.dbo.FROM_TIME));
                 }
-                return _SupplierPackage;
+                return _SupplierPackages;
             }
             set
             {
-                _SupplierPackage = value;
+                _SupplierPackages = value;
             }
         }        
         

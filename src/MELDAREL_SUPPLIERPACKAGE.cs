@@ -55,9 +55,9 @@ namespace MIDANIX
             {
                 // Packages sharing the same FROM_TIME are not "next" to each other, so both end at
                 // the following distinct start date.
-                MELDAREL_SUPPLIERPACKAGE _NextPackages = _Supplier.SupplierPackages.Where(sp => sp.dbo.FROM_TIME > SP.dbo.FROM_TIME).OrderBy(sp => sp.dbo.FROM_TIME).FirstOrDefault();
-                if (_NextPackages != null)
-                    SP.dbo.END_TIME = _NextPackages.dbo.FROM_TIME.AddDays(-1);
+                MELDAREL_SUPPLIERPACKAGE _NextPackage = _Supplier.SupplierPackages.Where(sp => sp.dbo.FROM_TIME > SP.dbo.FROM_TIME).OrderBy(sp => sp.dbo.FROM_TIME).FirstOrDefault();
+                if (_NextPackage != null)
+                    SP.dbo.END_TIME = _NextPackage.dbo.FROM_TIME.AddDays(-1);
                 else
                     SP.dbo.END_TIME = null;
             }            
