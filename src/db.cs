@@ -83,9 +83,9 @@ namespace MIDANIX
                 // process holds a session on the database being replaced.
                 _DataContext.Connection.Close();
                 _DataContext.Dispose();
-                _DataContext = new DataClasses1DataContext(new System.Data.SqlClient.SqlConnectionStringBuilder(Properties.Settings.Default.MIDANIXConnectionString) { InitialCatalog = "master" }.ConnectionString);
-
                 string sqlConnectionString = new System.Data.SqlClient.SqlConnectionStringBuilder(Properties.Settings.Default.MIDANIXConnectionString) { InitialCatalog = "master" }.ConnectionString;
+                _DataContext = new DataClasses1DataContext(sqlConnectionString);
+
                 using (System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(sqlConnectionString))
                 {
                     con.Open();
